@@ -15,16 +15,14 @@ export MONO_IOMAP=all
 pids=""
 cleanup() { for p in $pids; do kill "$p" 2>/dev/null; done; wait 2>/dev/null; }
 trap cleanup EXIT
-# 替身服务（stubs/ 下各自的 start.sh 存在时启动）
-for s in stubs/*/start.sh; do
-  [ -e "$s" ] || continue
-  bash "$s" > "/tmp/$(basename "$(dirname "$s")").log" 2>&1 &
+# 替身服务
+start() { # start <端口> <命令...>
+  local port=$1; shift
+  "$@" > "/tmp/stub-$port.log" 2>&1 &
   pids="$pids $!"
-done
-for s in stubs/*/port; do
-  [ -e "$s" ] || continue
-  for i in $(seq 1 60); do (exec 3<>"/dev/tcp/127.0.0.1/$(cat "$s")") 2>/dev/null && break; sleep 0.5; done
-done
+  for i in $(seq 1 120); do (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null && return 0; sleep 0.5; done
+  echo "stand-in on port $port did not start"; cat "/tmp/stub-$port.log"; return 1
+}
 # 窗体测试需要显示
 if [ -z "${DISPLAY:-}" ]; then
   Xvfb :99 -screen 0 1024x768x24 >/dev/null 2>&1 &
