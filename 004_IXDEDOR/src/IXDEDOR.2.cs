@@ -12,7 +12,7 @@ namespace IXDEDOR
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("IXDEDOR._ITaskServiceEvents\0\0")]
     [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(2)))]
     [System.Runtime.InteropServices.ComImportAttribute()]
-    public class TaskServiceClass : ITaskService, TaskService, _ITaskServiceEvents_Event {
+    public partial class TaskServiceClass : ITaskService, TaskService, _ITaskServiceEvents_Event {
         
         /// <summary>
         /// Creates a task.
