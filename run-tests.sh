@@ -23,6 +23,8 @@ start() { # start <端口> <命令...>
   for i in $(seq 1 120); do (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null && return 0; sleep 0.5; done
   echo "stand-in on port $port did not start"; cat "/tmp/stub-$port.log"; return 1
 }
+(cd stubs/SqlServer && npm ci --no-audit --no-fund >/dev/null) || exit 1
+start 14330 node stubs/SqlServer/server.js || exit 1
 start 18080 node stubs/TopGateway/server.js stubs/TopGateway/shop-data.json 18080 || exit 1
 # 窗体测试需要显示
 if [ -z "${DISPLAY:-}" ]; then
