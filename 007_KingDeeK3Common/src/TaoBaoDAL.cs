@@ -1758,7 +1758,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             try
             {
                 int iResult = 0;
-                lstConvertTrades = lstTrades;
+                lstConvertTrades = new List<Trade>(lstTrades);
                 string strInsert = string.Empty;
                 string strUpdate = string.Empty;
                 string strInsertOrder = string.Empty;
@@ -2936,7 +2936,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             catch (Exception ex)
             {
 
-                Log.Write("InsertSynchLogIntoERP 异常：" + ex.Message);
+                System.Diagnostics.Trace.WriteLine("InsertSynchLogIntoERP 异常：" + ex.Message);   //写日志本身失败时不能再写日志，否则无限递归
             }
 
         }
