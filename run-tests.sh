@@ -26,6 +26,7 @@ start() { # start <端口> <命令...>
 (cd stubs/SqlServer && npm ci --no-audit --no-fund >/dev/null) || exit 1
 start 14330 node stubs/SqlServer/server.js || exit 1
 start 18080 node stubs/TopGateway/server.js stubs/TopGateway/shop-data.json 18080 || exit 1
+start 18081 node stubs/Order100Server/server.js stubs/Order100Server/data.json || exit 1
 # 窗体测试需要显示
 if [ -z "${DISPLAY:-}" ]; then
   Xvfb :99 -screen 0 1024x768x24 >/dev/null 2>&1 &
