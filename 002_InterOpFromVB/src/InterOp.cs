@@ -138,7 +138,7 @@ namespace InterOpFromVB
             if (KingDee.K3Common.TaoBaoConverter.XmlError(rsp.Body, model))
             {
                 DataTable dtListDetail = KingDee.K3Common.TaoBaoConverter.CXmlToDataSet(rsp.Body, "logistics_trace_search_response");
-                if (dtListDetail.Rows.Count == 1)
+                if (KingDee.K3Common.TaoBaoConverter.CXmlToDataSet(rsp.Body, "transit_step_info").Rows.Count == 0)
                 {
                     strResult = "【网上订单号】:" + strTradeID + " 对应的订单无流转信息"; 
                 }

@@ -202,6 +202,7 @@ namespace UpdateWebToERP
                                     {
                                         //根据交易状态 对数据 订单更新到本地数据库
                                         TaoBaoDAL.UpdateTradeAndOrdersToERP(storage, lstTradeState, ref lstSynTrades, iPageCount, iPageSize);
+                                        TaoBaoDAL.ConvertTradeToWeb2ERP(storage, lstSynTrades, iPageCount, iPageSize);
                                     }
                                
                             }

@@ -54,6 +54,7 @@ namespace SynchDataSrv
         private ToolStripMenuItem mnuExit;
         private ToolStripMenuItem mnuOption;
         private ToolStripMenuItem MenuRelogin;
+        private ToolStripMenuItem SessionkeyToolStripMenuItem;
         private bool bSynStorage;
         /// <summary>
         /// In-process guard for Execute. It is false while a run is in progress and set back to
@@ -640,7 +641,7 @@ namespace SynchDataSrv
             this.OnStart();
             // The timer is restarted first, so scheduled syncing keeps going while the session key
             // form is open.
-            frmSessionKey session = new frmSessionKey(this);
+            frmHand session = new frmHand(this);
             session.Show();
         }
 
@@ -671,7 +672,7 @@ namespace SynchDataSrv
         }
 
         /// <summary>
-        /// Builds the tray icon and its four-item menu and wires the handlers. The captions set
+        /// Builds the tray icon and its five-item menu and wires the handlers. The captions set
         /// here are replaced by the localised strings in the constructor.
         /// </summary>
         private void InitializeComponent()
@@ -683,6 +684,7 @@ namespace SynchDataSrv
             mnuStartSync = new ToolStripMenuItem();
             mnuOption = new ToolStripMenuItem();
             MenuRelogin = new ToolStripMenuItem();
+            SessionkeyToolStripMenuItem = new ToolStripMenuItem();
             mnuExit = new ToolStripMenuItem();
             contextMenu.SuspendLayout();
             this.SuspendLayout();
@@ -690,8 +692,9 @@ namespace SynchDataSrv
             synNotifyIcon.ContextMenuStrip = contextMenu;
             synNotifyIcon.Icon = (System.Drawing.Icon)resources.GetObject("synNotifyIcon.Icon");
             synNotifyIcon.Text = "淘宝同步服务器";
+            synNotifyIcon.Visible = true;
             // contextMenu
-            contextMenu.Items.AddRange(new ToolStripItem[] { mnuStartSync, mnuOption, MenuRelogin, mnuExit });
+            contextMenu.Items.AddRange(new ToolStripItem[] { mnuStartSync, mnuOption, MenuRelogin, SessionkeyToolStripMenuItem, mnuExit });
             contextMenu.Name = "contextMenuStrip1";
             contextMenu.Size = new Size(119, 92);
             // mnuStartSync
@@ -709,6 +712,11 @@ namespace SynchDataSrv
             MenuRelogin.Size = new Size(118, 22);
             MenuRelogin.Text = "重新登录";
             MenuRelogin.Click += new EventHandler(MenuRelogin_Click);
+            // SessionkeyToolStripMenuItem
+            SessionkeyToolStripMenuItem.Name = "SessionkeyToolStripMenuItem";
+            SessionkeyToolStripMenuItem.Size = new Size(118, 22);
+            SessionkeyToolStripMenuItem.Text = "手动获取SessionKey";
+            SessionkeyToolStripMenuItem.Click += new EventHandler(SessionkeyToolStripMenuItem_Click);
             // mnuExit
             mnuExit.Name = "mnuExit";
             mnuExit.Size = new Size(118, 22);
