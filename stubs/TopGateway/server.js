@@ -144,7 +144,7 @@ const API = {
   'taobao.shopcats.list.get': (shop, p, f) => ({ shop_cats: data.shop_cats.map(c => pick(c, f)) }),
   'taobao.products.get': (shop, p, f) => {
     need(p, 'nick');
-    const s = data.shops.find(x => x.nick === p.nick);
+    const s = data.shops.find(x => x.nick === p.nick || x.app_key === p.nick); // 调用方以登录名（即 app key）作 nick
     return { products: (s ? s.products : []).map(r => pick(r, f)) };
   },
   'taobao.areas.get': (shop, p, f) => ({ areas: data.areas.map(a => pick(a, f)) }),
