@@ -82,7 +82,7 @@ namespace SynchDataSrv
         #region 启动类型，1为自动处理，2为服务器自动触发的处理，3及以上为客户端修改后触发的处理
         /// <summary>
         /// Passed to GetWebShopToStorage as its number and switched on in Execute. ClientOrder,
-        /// ClientGoods and ClientAttr each pick one step, and every other value runs the full
+        /// ClientGoods, ClientExpress, ClientArea and ClientAttr each pick one step, and every other value runs the full
         /// DownloadData sequence.
         /// </summary>
         [Flags]
@@ -263,8 +263,7 @@ namespace SynchDataSrv
                         case 100://K3客户端下载最新设定
                             Log.Write("开始执行 K3客户端的订单下载设置-立即下载...");
                             // ClientConfig has no branch of its own in Execute, so it falls to the
-                            // default and runs the whole DownloadData sequence. ClientExpress and
-                            // ClientArea below do the same.
+                            // default and runs the whole DownloadData sequence.
                             Execute(StartSyncDataMode.ClientConfig);
                             TaoBaoDAL.SetFSyncChangedFlag();//同步任务执行完毕后恢复标志为0，代表不需要同步
                             break;
@@ -376,6 +375,12 @@ namespace SynchDataSrv
                             case StartSyncDataMode.ClientAttr:
                                 downloadWebShopData.UpdateGoodsInfoToERP(storage);
                                 TaoBaoDAL.SetFSyncChangedFlag();//同步任务执行完毕后恢复标志为0，代表不需要同步
+                                break;
+                            case StartSyncDataMode.ClientExpress:
+                                DownloadExpress(storage);
+                                break;
+                            case StartSyncDataMode.ClientArea:
+                                DownloadArea(storage);
                                 break;
                             default:
                                 DownloadData(storage);

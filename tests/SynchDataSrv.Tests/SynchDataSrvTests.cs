@@ -104,6 +104,32 @@ namespace SynchDataSrv.Tests
         }
 
         [Fact]
+        public void Request103DownloadsLogisticsCompaniesOnly()
+        {
+            Exec("DELETE FROM IC_Logistics WHERE FNumber=@p0", "STO");
+            Exec("DELETE FROM IC_WebshopGoods WHERE FWebshopID=@p0", "1001");
+            Setting("StartSyncFromVB", "1", 103);
+
+            Tick();
+
+            Assert.Equal(1, Count("SELECT FName FROM IC_Logistics WHERE FNumber=@p0", "STO"));
+            Assert.Equal(0, Count("SELECT FNumIID FROM IC_WebshopGoods WHERE FWebshopID=@p0", "1001"));
+        }
+
+        [Fact]
+        public void Request104DownloadsAreasOnly()
+        {
+            Exec("DELETE FROM IC_Area WHERE FID=@p0", 330106);
+            Exec("DELETE FROM IC_WebshopGoods WHERE FWebshopID=@p0", "1001");
+            Setting("StartSyncFromVB", "1", 104);
+
+            Tick();
+
+            Assert.Equal(1, Count("SELECT FName FROM IC_Area WHERE FID=@p0", 330106));
+            Assert.Equal(0, Count("SELECT FNumIID FROM IC_WebshopGoods WHERE FWebshopID=@p0", "1001"));
+        }
+
+        [Fact]
         public void ScheduleEntryAtTheCurrentMinuteRunsTheFullDownload()
         {
             Setting("StartSyncFromVB", "0", 0);
