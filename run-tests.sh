@@ -34,7 +34,7 @@ if [ -z "${DISPLAY:-}" ]; then
   export DISPLAY=:99
 fi
 
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 dlls=$(ls tests/*/bin/Debug/net48/*.Tests.dll)
 mono "$runner" $dlls -noshadow -parallel none -xml /tmp/xunit-results.xml
 rc=$?
