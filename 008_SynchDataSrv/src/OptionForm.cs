@@ -12,7 +12,6 @@ namespace SynchDataSrv
     /// </summary>
     public class OptionForm : Form
     {
-        MainForm frm;
         private List<WebshopToStorage> lstShop;
         private Label lblInterval;
         private NumericUpDown nudInterval;
@@ -28,7 +27,6 @@ namespace SynchDataSrv
         public OptionForm(MainForm mainForm)
         {
             InitializeComponent();
-            this.frm = mainForm;
             LoadSetting();
         }
 

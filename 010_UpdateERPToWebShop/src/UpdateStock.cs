@@ -98,13 +98,13 @@ namespace UpdateERPToWebShop
             req.Quantity = (long)dQuantity;
             req.Type = 1;//全量更新
             ItemQuantityUpdateResponse rsp = client.Execute(req, storage.SessionKey);
-            if (!TaoBaoConverter.XmlError(rsp.Body, storage))
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(rsp.Body);
+            XmlNode errorNode = doc.SelectSingleNode("error_response");
+            if (errorNode != null)
             {
-                XmlDocument doc = new XmlDocument();
-                doc.LoadXml(rsp.Body);
-                XmlNode code = doc.SelectSingleNode("error_response/code");
                 Log.Write(storage, dtStock.Rows[0]["FItemID"].ToString(), lNumIID.ToString(),
-                    code == null ? "" : code.InnerText, doc.SelectSingleNode("error_response/sub_msg"));
+                    errorNode.SelectSingleNode("code").InnerText, errorNode.SelectSingleNode("sub_msg"));
             }
         }
     }

@@ -58,8 +58,5 @@ namespace Top.Api.Response
 
     public class TradeFullinfoGetResponse : TopResponse { }
 
-    public class ItemQuantityUpdateResponse : TopResponse
-    {
-        public Item Item { get; set; }
-    }
+    public class ItemQuantityUpdateResponse : TopResponse { }
 }
