@@ -11,7 +11,10 @@ namespace SynchDataSrv
         [STAThread]
         static void Main(string[] args)
         {
-            Application.Run(new MainForm(args));
+            MainForm mainForm = new MainForm(args);
+            //主窗体只在托盘显示；句柄创建前设好，Load 中再设时不必重建已最小化的窗口（Mono 下重建会一直等待窗口映射）
+            mainForm.ShowInTaskbar = false;
+            Application.Run(mainForm);
         }
     }
 }
