@@ -255,10 +255,16 @@ function execStmt(s, ctx) {
   if (k === 'INSERT' || k === 'UPDATE' || k === 'DELETE') { ctx.rowcount = r; ctx.out.push({ count: r, cmd: k }); }
 }
 
-// 结果列缺少类型（连接、子查询）时，按同名列在语句所用表中的定义补上
+// 结果列缺少类型（连接、子查询）时，按同名列在语句所用表中的定义补上；CONVERT/CAST 的结果保留其自身的值类型
 function declared(cols, tk) {
   const defs = {};
   for (const n of nameMaps(tk).used) for (const c of db().tables[n].columns) if (!defs[c.columnid.toLowerCase()]) defs[c.columnid.toLowerCase()] = c;
+  tk.forEach((x, n) => {
+    if (!isW(x, 'AS') || !tk[n + 1] || tk[n - 1].v !== ')') return;
+    let d = 0, j = n - 1;
+    for (; j >= 0; j--) { if (tk[j].v === ')') d++; else if (tk[j].v === '(' && --d === 0) break; }
+    if (isW(tk[j - 1], 'CONVERT') || isW(tk[j - 1], 'CAST')) delete defs[tk[n + 1].v.toLowerCase()];
+  });
   return cols.map(c => (!c.dbtypeid || (/DEC|NUM/i.test(c.dbtypeid) && c.dbprecision == null)) && defs[String(c.columnid).toLowerCase()]
     ? Object.assign({}, defs[String(c.columnid).toLowerCase()], { columnid: c.columnid }) : c);
 }

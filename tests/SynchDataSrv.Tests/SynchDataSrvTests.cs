@@ -208,10 +208,22 @@ namespace SynchDataSrv.Tests
         }
 
         [Fact]
-        public void OptionFormSavesTheInterval()
+        public void OptionFormListsTheScheduleAndSavesTheInterval()
         {
             Setting("SynchInterval", "5", 0);
-            OptionForm option = (OptionForm)FormFromMenu("mnuOption");
+            Exec("DELETE FROM IC_SynchSettingTime WHERE FWebShopID=@p0", Shop);
+            Exec("INSERT INTO IC_SynchSettingTime(FSynchType,FInterval,FIntervalUnit,FBeginTime,FEndTime,FWebShopID) VALUES(@p0,@p1,@p2,@p3,@p4,@p5)",
+                1, 2, "H", new DateTime(1900, 1, 1, 2, 0, 0), new DateTime(1900, 1, 1, 4, 0, 0), Shop);
+            OptionForm option;
+            try
+            {
+                option = (OptionForm)FormFromMenu("mnuOption");
+            }
+            finally
+            {
+                Exec("DELETE FROM IC_SynchSettingTime WHERE FWebShopID=@p0", Shop);
+            }
+            Assert.Contains("02:00:00 - 04:00:00  2H", Field<ListBox>(option, "lstTime").Items.Cast<string>());
             NumericUpDown interval = Field<NumericUpDown>(option, "nudInterval");
             Assert.Equal(5m, interval.Value);
             interval.Value = 30;
