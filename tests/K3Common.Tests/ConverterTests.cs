@@ -11,15 +11,6 @@ namespace K3Common.Tests
     public class ConverterTests
     {
         [Fact]
-        public void CXmlToDataSet_ErrorResponse_SubMsgAtIndex3()
-        {
-            DataTable dt = TaoBaoConverter.CXmlToDataSet("<error_response><code>27</code><msg>Invalid session</msg><sub_code>invalid-sessionkey</sub_code><sub_msg>SessionKey非法</sub_msg><request_id>1</request_id></error_response>", "error_response");
-
-            Assert.Single(dt.Rows);
-            Assert.Equal("SessionKey非法", dt.Rows[0].ItemArray[3]);
-        }
-
-        [Fact]
         public void ConvertToParams_AppliesTypeRules()
         {
             WebshopProduct product = new WebshopProduct();

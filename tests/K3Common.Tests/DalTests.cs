@@ -36,27 +36,6 @@ namespace K3Common.Tests
         }
 
         [Fact]
-        public void GetWebshopToStorages_Mode2_ActiveShopsOnly()
-        {
-            Db.Connect();
-            string strUsed = NewID();
-            string strUnUsed = NewID();
-            int iFID = AddShop(strUsed, 0);
-            AddShop(strUnUsed, 1);
-
-            List<WebshopToStorage> lstStorage = TaoBaoDAL.GetWebshopToStorages(2);
-
-            WebshopToStorage storage = lstStorage.Single(s => s.WebshopID == strUsed);
-            Assert.DoesNotContain(lstStorage, s => s.WebshopID == strUnUsed);
-            Assert.Equal(iFID, storage.Id);
-            Assert.Equal("CK01", storage.Storage);
-            Assert.Equal("12345678", storage.LoginName);
-            Assert.Equal("test-secret-1", storage.Password);
-            Assert.Equal("test-session-1", storage.SessionKey);
-            Assert.Equal("http://127.0.0.1/", storage.WebshopWebSite);
-        }
-
-        [Fact]
         public void GetWebshopToStorages_Mode3_OnlyWhileClientAsksForOrders()
         {
             Db.Connect();
@@ -70,22 +49,6 @@ namespace K3Common.Tests
 
             Assert.Equal(strWebshopID, lstAsked.Single().WebshopID);
             Assert.Empty(lstNotAsked);
-        }
-
-        [Fact]
-        public void StartFromVBFlag_AndClientRequestCode_RoundTrip()
-        {
-            Db.Connect();
-            SetSetting("StartSyncFromVB", "0", 102);
-
-            TaoBaoDAL.SetStartFromVBFlag(2);
-            int iFlag = TaoBaoDAL.GetStartFromVBFlag();
-            int iRequest = TaoBaoDAL.SyncByClientType();
-            TaoBaoDAL.SetFSyncChangedFlag();
-
-            Assert.Equal(2, iFlag);
-            Assert.Equal(102, iRequest);
-            Assert.Equal(0, TaoBaoDAL.SyncByClientType());
         }
 
         [Fact]

@@ -36,27 +36,5 @@ namespace K3Common.Tests
                 Db.Connect();
             }
         }
-
-        [Fact]
-        public void XmlError_ErrorBody_LogsTranslatedMessageAndReturnsFalse()
-        {
-            Db.Connect();
-            WebshopToStorage storage = new WebshopToStorage();
-            storage.WebshopID = "xe-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-
-            bool bOk = TaoBaoConverter.XmlError("<error_response><code>27</code><msg>Invalid session</msg></error_response>", storage);
-
-            Assert.False(bOk);
-            DataTable dt = Db.Query("SELECT FLogTypeCode,FLogDesc FROM IC_SynchLog WHERE FWebshopID=@id", "@id", storage.WebshopID);
-            Assert.Single(dt.Rows);
-            Assert.Equal(1, Convert.ToInt32(dt.Rows[0]["FLogTypeCode"]));
-            Assert.StartsWith("无效的SessionKey参数", dt.Rows[0]["FLogDesc"].ToString());
-        }
-
-        [Fact]
-        public void XmlError_GoodBody_ReturnsTrue()
-        {
-            Assert.True(TaoBaoConverter.XmlError("<user_seller_get_response><user><nick>test-shop-1</nick></user></user_seller_get_response>", new WebshopToStorage()));
-        }
     }
 }

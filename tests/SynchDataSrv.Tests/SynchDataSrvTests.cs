@@ -1,10 +1,14 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
+using InterOpFromVB;
 using KingDee.K3Common;
 using SynchDataSrv;
 using Xunit;
@@ -47,6 +51,37 @@ namespace SynchDataSrv.Tests
             form.Dispose();
         }
 
+        #region the program's start
+        [Fact]
+        public void StartedProgramResetsTheClientFlagAndInterOpFindsIt()
+        {
+            Setting("StartSyncFromVB", "2", 0);
+            // As README starts it: SynchDataSrv.exe under a copy of the Mono runtime named SynchDataSrv,
+            // the process name InterOp looks for (as the exe's own process on Windows).
+            string strDir = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
+            string strHost = Path.Combine(strDir, "SynchDataSrv");
+            Process.Start("cp", "\"" + Process.GetCurrentProcess().MainModule.FileName + "\" \"" + strHost + "\"").WaitForExit();
+            ProcessStartInfo info = new ProcessStartInfo(strHost, "SynchDataSrv.exe \"" + Props + "\"");
+            info.WorkingDirectory = strDir;
+            info.UseShellExecute = false;
+            Process srv = Process.Start(info);
+            try
+            {
+                for (int i = 0; i < 120 && Flag("FSettingValue") != "0"; i++)
+                {
+                    Thread.Sleep(500);
+                }
+                Assert.Equal("0", Flag("FSettingValue"));
+                Assert.Equal("", new InterOp().StartSyncFromVB());
+            }
+            finally
+            {
+                srv.Kill();
+                srv.WaitForExit();
+            }
+        }
+        #endregion
+
         #region jobs through the timer handler
         [Fact]
         public void Request101DownloadsOrdersOfTheShopInSyncWebId()
@@ -78,13 +113,18 @@ namespace SynchDataSrv.Tests
         {
             Exec("DELETE FROM IC_Sku WHERE FNumIID=@p0", 10001001L);
             Exec("DELETE FROM IC_WebAttrName WHERE FCid=@p0", 50000436L);
+            Exec("DELETE FROM IC_WebAttrValue WHERE FCid=@p0", 50000436L);
+            Exec("DELETE FROM IC_WebshopGoodCatalog WHERE FWebshopID=@p0", Shop);
             Setting("StartSyncFromVB", "1", 108);
 
             Tick();
 
             Assert.Equal(1, Count("SELECT FNumIID FROM IC_WebshopGoods WHERE FWebshopID=@p0 AND FNumIID=@p1", Shop, 10001001L));
-            Assert.Equal(1, Count("SELECT FSkuID FROM IC_Sku WHERE FSkuID=@p0", 30001001L));
-            Assert.NotEqual(0, Count("SELECT FPid FROM IC_WebAttrName WHERE FCid=@p0", 50000436L));
+            Assert.Equal("T恤", Query("SELECT FCatname FROM IC_WebshopGoodCatalog WHERE FWebshopID=@p0 AND FCid=@p1", Shop, 50000436L).Rows[0][0]);
+            Assert.Equal(1, Count("SELECT FCid FROM IC_WebshopGoodCatalog WHERE FWebshopID=@p0 AND FCid=@p1", Shop, 50010850L));
+            Assert.Equal("10", Query("SELECT FQuantity FROM IC_Sku WHERE FSkuID=@p0", 30001001L).Rows.Cast<DataRow>().Single()[0].ToString());
+            Assert.NotEqual(0, Count("SELECT FPid FROM IC_WebAttrName WHERE FCid=@p0 AND FPid=@p1", 50000436L, 1627207L));
+            Assert.Equal("黑色", Query("SELECT FName FROM IC_WebAttrValue WHERE FCid=@p0 AND FPid=@p1 AND FVid=@p2", 50000436L, 1627207L, 28341L).Rows[0][0]);
             Assert.Equal("0", Flag("FSynchChanged"));
         }
 
@@ -125,7 +165,11 @@ namespace SynchDataSrv.Tests
 
             Tick();
 
-            Assert.Equal(1, Count("SELECT FName FROM IC_Area WHERE FID=@p0", 330106));
+            DataRow area = Query("SELECT FType,FName,FParentID,FZipCode FROM IC_Area WHERE FID=@p0", 330106).Rows.Cast<DataRow>().Single();
+            Assert.Equal("西湖区", area["FName"]);
+            Assert.Equal("4", area["FType"].ToString());
+            Assert.Equal("330100", area["FParentID"].ToString());
+            Assert.Equal("310013", area["FZipCode"].ToString());
             Assert.Equal(0, Count("SELECT FNumIID FROM IC_WebshopGoods WHERE FWebshopID=@p0", "1001"));
         }
 

@@ -17,11 +17,14 @@ namespace WebShop.Tests
             Db.Shop("WS-UNUSED", 2);
             Db.Query("UPDATE IC_WebshopToStorage SET FUnUsed=1 WHERE FWebshopID=@id", "@id", "WS-UNUSED");
 
-            List<string> lstInUse = m_download.GetWebShopToStorage(2).Select(s => s.WebshopID).ToList();
+            List<WebshopToStorage> lstInUse = m_download.GetWebShopToStorage(2);
             List<string> lstAll = m_download.GetWebShopToStorage(1).Select(s => s.WebshopID).ToList();
 
-            Assert.Contains("WS-USED", lstInUse);
-            Assert.DoesNotContain("WS-UNUSED", lstInUse);
+            WebshopToStorage used = lstInUse.Single(s => s.WebshopID == "WS-USED");
+            Assert.Equal("12345678", used.LoginName);
+            Assert.Equal("test-secret-1", used.Password);
+            Assert.Equal("test-session-1", used.SessionKey);
+            Assert.DoesNotContain(lstInUse, s => s.WebshopID == "WS-UNUSED");
             Assert.Contains("WS-UNUSED", lstAll);
         }
 
@@ -41,29 +44,6 @@ namespace WebShop.Tests
             Assert.Equal("50010850", dt.Rows[1]["FCID2"].ToString());
             Assert.Equal("1", dt.Rows[1]["FIsDisplay"].ToString());
             Assert.Equal("0", dt.Rows[2]["FIsDisplay"].ToString());   // 已下架的商品不再显示
-        }
-
-        [Fact]
-        public void UpdateGoodsInfoToERP_SavesCatalogAttributesAndSkus()
-        {
-            WebshopToStorage storage = Db.Shop("WS-ATTR", 1);
-            Db.Query("DELETE FROM IC_WebshopGoodCatalog WHERE FWebshopID=@id", "@id", "WS-ATTR");
-            Db.Query("DELETE FROM IC_WebAttrName WHERE FCid=50000436");
-            Db.Query("DELETE FROM IC_WebAttrValue WHERE FCid=50000436");
-            Db.Query("DELETE FROM IC_Sku WHERE FNumIID=10001001");
-
-            m_download.UpdateGoodsInfoToERP(storage);
-
-            DataTable dtCat = Db.Query("SELECT FCid,FCatname FROM IC_WebshopGoodCatalog WHERE FWebshopID=@id ORDER BY FCid", "@id", "WS-ATTR");
-            Assert.Equal(new[] { "50000436", "50010850" }, dtCat.Rows.Cast<DataRow>().Select(r => r["FCid"].ToString()));
-            Assert.Equal("T恤", dtCat.Rows[0]["FCatname"]);
-            DataTable dtName = Db.Query("SELECT FPid FROM IC_WebAttrName WHERE FCid=50000436");
-            Assert.Contains("1627207", dtName.Rows.Cast<DataRow>().Select(r => r["FPid"].ToString()));
-            DataTable dtValue = Db.Query("SELECT FName FROM IC_WebAttrValue WHERE FCid=50000436 AND FPid=1627207 AND FVid=28341");
-            Assert.Equal("黑色", dtValue.Rows[0]["FName"]);
-            DataTable dtSku = Db.Query("SELECT FSkuID,FQuantity FROM IC_Sku WHERE FNumIID=10001001 ORDER BY FSkuID");
-            Assert.Equal(4, dtSku.Rows.Count);
-            Assert.Equal("10", dtSku.Rows[0]["FQuantity"].ToString());
         }
 
         [Fact]
@@ -103,7 +83,9 @@ namespace WebShop.Tests
             m_download.DownloadProducts(storage);
 
             Assert.Empty(Db.Query("SELECT 1 FROM IC_WebshopProduct WHERE FWebshopID=@id", "@id", "WS-BADSESSION").Rows);
-            Assert.Equal("1", Db.Query("SELECT FLogTypeCode FROM IC_SynchLog WHERE FWebshopID=@id", "@id", "WS-BADSESSION").Rows[0][0].ToString());
+            DataRow log = Db.Query("SELECT FLogTypeCode,FLogDesc FROM IC_SynchLog WHERE FWebshopID=@id", "@id", "WS-BADSESSION").Rows[0];
+            Assert.Equal("1", log["FLogTypeCode"].ToString());
+            Assert.StartsWith("无效的SessionKey参数", log["FLogDesc"].ToString());   // 网关的错误代码译成中文
         }
 
         [Fact]
@@ -121,19 +103,5 @@ namespace WebShop.Tests
             Assert.Equal("^[0-9]{12}$", dt.Rows[0]["FRegMailNO"]);
         }
 
-        [Fact]
-        public void DownloadArea_SavesAreas()
-        {
-            WebshopToStorage storage = Db.Shop("WS-AREA", 1);
-            Db.Query("DELETE FROM IC_Area WHERE FID=330106");
-
-            m_download.DownloadArea(storage);
-
-            DataTable dt = Db.Query("SELECT FType,FName,FParentID,FZipCode FROM IC_Area WHERE FID=330106");
-            Assert.Equal("西湖区", dt.Rows[0]["FName"]);
-            Assert.Equal("4", dt.Rows[0]["FType"].ToString());
-            Assert.Equal("330100", dt.Rows[0]["FParentID"].ToString());
-            Assert.Equal("310013", dt.Rows[0]["FZipCode"].ToString());
-        }
     }
 }

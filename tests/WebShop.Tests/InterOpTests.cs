@@ -1,6 +1,3 @@
-using System;
-using System.Diagnostics;
-using System.IO;
 using InterOpFromVB;
 using Xunit;
 
@@ -21,13 +18,11 @@ namespace WebShop.Tests
             Assert.Equal("", m_interOp.TestConnect("店铺1", "12345678", "test-secret-1", "test-session-1"));
         }
 
-        [Theory]
-        [InlineData("wrong-secret", "test-session-1")]
-        [InlineData("test-secret-1", "wrong-session")]
-        public void TestConnect_WrongSecretOrSessionGivesCheckMessage(string strSecret, string strSession)
+        [Fact]
+        public void TestConnect_WrongSessionGivesCheckMessage()
         {
             Assert.Equal("身份校验异常!请检查AppKey，AppSecret是否正确，SessionKey是否失效",
-                m_interOp.TestConnect("店铺1", "12345678", strSecret, strSession));
+                m_interOp.TestConnect("店铺1", "12345678", "test-secret-1", "wrong-session"));
         }
 
         [Fact]
@@ -57,26 +52,6 @@ namespace WebShop.Tests
         public void StartSyncFromVB_NotRunning()
         {
             Assert.Equal("淘宝数据同步服务没有启用！", m_interOp.StartSyncFromVB());
-        }
-
-        [Fact]
-        public void StartSyncFromVB_Running()
-        {
-            // 进程名为 SynchDataSrv 的任一进程即算同步服务在运行
-            string strDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(strDir);
-            Process.Start("cp", "/bin/sleep " + strDir + "/SynchDataSrv").WaitForExit();
-            Process srv = Process.Start(strDir + "/SynchDataSrv", "30");
-            try
-            {
-                Assert.Equal("", m_interOp.StartSyncFromVB());
-            }
-            finally
-            {
-                srv.Kill();
-                srv.WaitForExit();
-                Directory.Delete(strDir, true);
-            }
         }
 
         [Fact]

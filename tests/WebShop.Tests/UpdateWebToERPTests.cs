@@ -46,24 +46,6 @@ namespace WebShop.Tests
         }
 
         [Fact]
-        public void GetWeborder_SavesTradesOfConfiguredStatusesWithMemos()
-        {
-            WebshopToStorage storage = Db.Shop("WS-TRADE", 1);
-            SetOrderSynchState("WAIT_SELLER_SEND_GOODS,WAIT_BUYER_CONFIRM_GOODS");
-            DeleteTrades(40001001, 40001002, 40001004);
-
-            m_update.GetWeborder(storage);
-
-            DataTable dt = Db.Query("SELECT FTID,FBuyerMessage,FSellerMemo,FWebShopID FROM IC_Trade WHERE FTID IN (40001001,40001002,40001004)");
-            Assert.Single(dt.Rows);                                  // 未付款、已完成的交易不下载
-            Assert.Equal("请尽快发货", dt.Rows[0]["FBuyerMessage"]);   // taobao.trade.fullinfo.get
-            Assert.Equal("送小礼品", dt.Rows[0]["FSellerMemo"]);
-            Assert.Equal("WS-TRADE", dt.Rows[0]["FWebShopID"]);
-            DataTable dtOrder = Db.Query("SELECT FOID,FEntryID FROM IC_Weborder WHERE FTradeID=40001001 ORDER BY FEntryID");
-            Assert.Equal(new[] { "50001001", "50001002" }, dtOrder.Rows.Cast<DataRow>().Select(r => r["FOID"].ToString()));
-        }
-
-        [Fact]
         public void GetWeborder_NoConfiguredStatusDownloadsNothing()
         {
             WebshopToStorage storage = Db.Shop("WS-TRADE", 1);
@@ -77,11 +59,11 @@ namespace WebShop.Tests
         }
 
         [Fact]
-        public void GetWeborder_ConvertsSyncedTradesToErpWebOrders()
+        public void GetWeborder_SavesTradesOfConfiguredStatusesAndConvertsThemToErpWebOrders()
         {
             WebshopToStorage storage = Db.Shop("9101", 1);
             SetOrderSynchState("WAIT_SELLER_SEND_GOODS,WAIT_BUYER_CONFIRM_GOODS");
-            DeleteTrades(40001001);
+            DeleteTrades(40001001, 40001002, 40001004);
             Db.Query("DELETE FROM IC_Web2ERPOrdersEntry WHERE FSiteOrderID IN ('50001001','50001002')");
             Db.Query("DELETE FROM IC_GoodsToMateriel WHERE FWebshopID='9101'");
             Db.Query("INSERT INTO IC_GoodsToMateriel(FMaterielCode,FNumIID,FWebshopID,FUnit,FUnitID) VALUES('TS-001',10001001,'9101','件',1)");
@@ -89,6 +71,13 @@ namespace WebShop.Tests
 
             m_update.GetWeborder(storage);
 
+            DataTable dtTrade = Db.Query("SELECT FTID,FBuyerMessage,FSellerMemo,FWebShopID FROM IC_Trade WHERE FTID IN (40001001,40001002,40001004)");
+            Assert.Single(dtTrade.Rows);                                  // 未付款、已完成的交易不下载
+            Assert.Equal("请尽快发货", dtTrade.Rows[0]["FBuyerMessage"]);   // taobao.trade.fullinfo.get
+            Assert.Equal("送小礼品", dtTrade.Rows[0]["FSellerMemo"]);
+            Assert.Equal("9101", dtTrade.Rows[0]["FWebShopID"]);
+            DataTable dtOrder = Db.Query("SELECT FOID,FEntryID FROM IC_Weborder WHERE FTradeID=40001001 ORDER BY FEntryID");
+            Assert.Equal(new[] { "50001001", "50001002" }, dtOrder.Rows.Cast<DataRow>().Select(r => r["FOID"].ToString()));
             DataTable dt = Db.Query("SELECT FOrderID,FBuyerMessage FROM IC_Web2ERPOrders WHERE FSiteOrderID='40001001'");
             Assert.Equal("请尽快发货", dt.Rows[0]["FBuyerMessage"]);
             string strBillNo = dt.Rows[0]["FOrderID"].ToString();
