@@ -85,7 +85,7 @@ namespace WebShop.Tests
             Assert.Empty(Db.Query("SELECT 1 FROM IC_WebshopProduct WHERE FWebshopID=@id", "@id", "WS-BADSESSION").Rows);
             DataRow log = Db.Query("SELECT FLogTypeCode,FLogDesc FROM IC_SynchLog WHERE FWebshopID=@id", "@id", "WS-BADSESSION").Rows[0];
             Assert.Equal("1", log["FLogTypeCode"].ToString());
-            Assert.StartsWith("无效的SessionKey参数", log["FLogDesc"].ToString());   // 网关的错误代码译成中文
+            Assert.Equal("SessionKey非法", log["FLogDesc"]);   // 网关 error_response 中的 sub_msg
         }
 
         [Fact]
