@@ -89,6 +89,7 @@ namespace DownloadWebShopData
                 }
 
                 Log.Write("DownloadSkuInfo 开始从淘宝获取所有的Sku值,并保存至数据库");
+                iPageSize = (int)Math.Ceiling((double)((float)m_lstWebGoods.Count / (float)PAGE_COUNT));
                 DownloadSkuInfoHandler skuHandler = new DownloadSkuInfoHandler(DownloadSkuInfo);
                 IAsyncResult[] skuResults = new IAsyncResult[PAGE_COUNT];
                 for (int page = 1; page <= PAGE_COUNT; page++)
@@ -100,6 +101,7 @@ namespace DownloadWebShopData
             catch (Exception ex)
             {
                 Log.Write("UpdateGoodsInfoToERP:" + ex.Message);
+                throw;
             }
         }
 
@@ -114,6 +116,7 @@ namespace DownloadWebShopData
             catch (Exception ex)
             {
                 Log.Write("UpdateOnlyGoodsInfoToERP:" + ex.Message);
+                throw;
             }
         }
 
@@ -121,7 +124,7 @@ namespace DownloadWebShopData
         {
             try
             {
-                List<WebshopGoods> lstGoods = DownloadOnSaleWebshopGoods(storage);
+                List<WebshopGoods> lstGoods = m_lstWebGoods = DownloadOnSaleWebshopGoods(storage);
                 List<WebshopGoodsCatalog> lstCatalog = DownloadGoodsCatalog(storage);
                 List<Sku> lstSku;
                 List<WebAttrName> lstAttrName;
@@ -331,9 +334,10 @@ namespace DownloadWebShopData
                         lstFound = DownloadGoodsCatalog(storage, -1L, strCid, "");
                         if (lstFound != null && lstFound.Count == 1)
                         {
+                            bExists = false;
                             foreach (WebshopGoodsCatalog catalog in lstCatalog)
                             {
-                                if ((object)catalog == (object)lstFound[0])
+                                if (catalog.Cid == lstFound[0].Cid)
                                 {
                                     bExists = true;
                                 }
@@ -351,7 +355,10 @@ namespace DownloadWebShopData
                 Log.Write("DownloadGoodsCatalog:" + ex.Message);
                 throw;
             }
-            mutex.ReleaseMutex();
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
             return lstCatalog;
         }
 

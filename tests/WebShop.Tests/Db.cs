@@ -27,13 +27,13 @@ namespace WebShop.Tests
             }
         }
 
-        // 网店与仓库对应：样例网关的店铺 1（AppKey 12345678）或 2（87654321），会话可换成错误的
+        // 网店与仓库对应：样例网关的店铺 1（AppKey 12345678）、2（87654321）或 3（11223344），会话可换成错误的
         internal static WebshopToStorage Shop(string strWebshopID, int iShop, string strSession = null)
         {
             Query("DELETE FROM IC_WebshopToStorage WHERE FWebshopID=@id", "@id", strWebshopID);
             Query(@"INSERT INTO IC_WebshopToStorage(FStorage,FWebshopID,FWebshopName,FWebshopWebsite,FLoginName,FPwd,FSessionKey,FUnUsed)
                     VALUES(@id,@id,@id,'taobao',@key,@secret,@session,0)",
-                "@id", strWebshopID, "@key", iShop == 1 ? "12345678" : "87654321", "@secret", "test-secret-" + iShop,
+                "@id", strWebshopID, "@key", new[] { "", "12345678", "87654321", "11223344" }[iShop], "@secret", "test-secret-" + iShop,
                 "@session", strSession ?? "test-session-" + iShop);
             return TaoBaoDAL.GetStorageInstance(strWebshopID);
         }

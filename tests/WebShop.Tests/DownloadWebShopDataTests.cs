@@ -47,6 +47,18 @@ namespace WebShop.Tests
         }
 
         [Fact]
+        public void UpdateGoodsInfoToERP_DownloadsTheSkusOfEveryGood()
+        {
+            WebshopToStorage storage = Db.Shop("WS-SKUS", 3);
+            Db.Query("DELETE FROM IC_Sku WHERE FNumIID BETWEEN 30003001 AND 30003006");
+
+            m_download.UpdateGoodsInfoToERP(storage);
+
+            // 6 件在售商品同属一个类目：SKU 按商品数分页，每件商品的 SKU 都下载
+            Assert.Equal(6, Db.Query("SELECT FSkuID FROM IC_Sku WHERE FNumIID BETWEEN 30003001 AND 30003006").Rows.Count);
+        }
+
+        [Fact]
         public void UpdateGoodsToERP_DownloadsGoodsOfTheShop()
         {
             WebshopToStorage storage = Db.Shop("WS-GOODS2", 2);
