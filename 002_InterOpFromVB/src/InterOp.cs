@@ -109,16 +109,6 @@ namespace InterOpFromVB
 
             string strResult = string.Empty;
 
-            //身份验证
-            Top.Api.ITopClient client = new Top.Api.DefaultTopClient(APIUrl, strAppKey, strAppSecret);
-
-            //根据已发货的订单ID获取快递信息
-            Top.Api.Request.LogisticsTraceSearchRequest req = new Top.Api.Request.LogisticsTraceSearchRequest();
-            req.Tid = Convert.ToInt64(strTradeID);
-            req.SellerNick = strSellerNick;
-
-            Top.Api.Response.LogisticsTraceSearchResponse rsp = client.Execute(req);
-
             if (string.IsNullOrEmpty(strAppKey))
             {
                 strResult = "网店的AppKey不能为空，无法调用淘宝API";
@@ -134,6 +124,16 @@ namespace InterOpFromVB
                 strResult = "网店的SessionKey不能为空，无法调用淘宝API";
                 return strResult;
             }
+
+            //身份验证
+            Top.Api.ITopClient client = new Top.Api.DefaultTopClient(APIUrl, strAppKey, strAppSecret);
+
+            //根据已发货的订单ID获取快递信息
+            Top.Api.Request.LogisticsTraceSearchRequest req = new Top.Api.Request.LogisticsTraceSearchRequest();
+            req.Tid = Convert.ToInt64(strTradeID);
+            req.SellerNick = strSellerNick;
+
+            Top.Api.Response.LogisticsTraceSearchResponse rsp = client.Execute(req);
 
             if (KingDee.K3Common.TaoBaoConverter.XmlError(rsp.Body, model))
             {

@@ -103,8 +103,8 @@ namespace UpdateWebToERP
                     countdown = new IAsyncResult[threadCount];
 
                     nTotalresult = response.TotalResults; //交易信息的数量                   
-                    //计算获取交易信息的分页数量
-                    pagesize = (int)Math.Ceiling((float)nTotalresult / (float)threadCount); 
+                    //计算获取交易信息的每页行数（不超过100）
+                    pagesize = (int)Math.Min(pagesize, Math.Ceiling((float)nTotalresult / (float)threadCount)); 
                     if (nTotalresult == 0)
                     {
                         Log.Write("没有可以同步的淘宝订单");
@@ -112,10 +112,11 @@ namespace UpdateWebToERP
                     }
                     try
                     {
-                        for (int i = 1; i <= threadCount; i++)
+                        ncount = (int)Math.Ceiling((float)nTotalresult / (float)pagesize);   //分页数量
+                        for (int i = 1; i <= ncount; i++)
                         {                         
-                            countdown[i - 1] = hander.BeginInvoke(storage, topClient, ref req, ref response, ref ncount, i, pagesize, lstState, ref lstTrades, null, null);
-                            hander.EndInvoke(ref req, ref response, ref ncount, ref lstTrades, countdown[i - 1]);
+                            countdown[(i - 1) % threadCount] = hander.BeginInvoke(storage, topClient, ref req, ref response, ref ncount, i, pagesize, lstState, ref lstTrades, null, null);
+                            hander.EndInvoke(ref req, ref response, ref ncount, ref lstTrades, countdown[(i - 1) % threadCount]);
                         }
                     }
                     catch (Exception ex)

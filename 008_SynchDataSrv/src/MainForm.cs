@@ -74,10 +74,14 @@ namespace SynchDataSrv
         /// </summary>
         private WebshopToStorage synStorage;
         /// <summary>
-        /// Connection string taken from the first command-line argument. OnStart installs it as the
-        /// global connect string every time it runs.
+        /// Connection string taken from the first command-line argument, or from the last re-login.
+        /// OnStart installs it as the global connect string every time it runs.
         /// </summary>
         private string m_strconn;
+        /// <summary>
+        /// Date and minute of the last scheduled run, so a schedule entry runs once in its minute.
+        /// </summary>
+        private string m_strLastSynTime = "";
 
         #region 启动类型，1为自动处理，2为服务器自动触发的处理，3及以上为客户端修改后触发的处理
         /// <summary>
@@ -175,9 +179,10 @@ namespace SynchDataSrv
             int index = tmp.IndexOf("};");
             connStr = tmp.Substring(0, index + 2) + "AcctName=" + clsLogin.AcctName;
             // The built string is saved under the SyncConn/Base profile, made the global connect
-            // string, and returned.
+            // string and this form's connect string (OnStart installs it again), and returned.
             acctMgr.SetProfile("SyncConn", "Base", connStr);
             TaoBaoConverter.SetGlobalConnectString(connStr);
+            m_strconn = connStr;
             return connStr;
         }
         #endregion
@@ -298,7 +303,7 @@ namespace SynchDataSrv
                             break;
                     }
                 }
-                //服务器同步任务计时,此方法不精确,有可能误触发而重复执行[2012-7-31]
+                //服务器同步任务计时,此方法不精确,同一分钟内只执行一次
                 List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
                 // Each schedule entry is a dictionary whose values are compared as text with the
                 // current time.
@@ -309,10 +314,11 @@ namespace SynchDataSrv
                 {
                     
                     // Only hour and minute are compared. At 09:30:15 the key is "09:30:00", so an
-                    // entry holding that value triggers a run. If several entries hold the same
-                    // minute, Execute is called once for each.
-                    if (list[i].Values.Contains(curTime.ToString("HH:mm:00")))
+                    // entry holding that value triggers a run, once in that minute however many
+                    // ticks or entries fall in it.
+                    if (list[i].Values.Contains(curTime.ToString("HH:mm:00")) && m_strLastSynTime != curTime.ToString("yyyy-MM-dd HH:mm"))
                     {
+                        m_strLastSynTime = curTime.ToString("yyyy-MM-dd HH:mm");
                         Execute(MainForm.StartSyncDataMode.SrvAutoSyncData);
                     }
 
@@ -400,6 +406,11 @@ namespace SynchDataSrv
                     {
                         TaoBaoDAL.SetStartFromVBFlag(Convert.ToInt32(APPSTATUS.FINISH));
                     }
+                }
+                // With no shop for this mode the loop never ran: the status goes back to FINISH here.
+                if (list.Count == 0)
+                {
+                    TaoBaoDAL.SetStartFromVBFlag(Convert.ToInt32(APPSTATUS.FINISH));
                 }
                 isSynOK = true;
             }

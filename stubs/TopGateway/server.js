@@ -10,6 +10,16 @@ const qs = require('querystring');
 
 const data = JSON.parse(fs.readFileSync(process.argv[2], 'utf8'));
 const port = +process.argv[3] || 18080;
+// 店铺的 trade_copies：把它的第一笔交易复制成这么多笔（tid、oid 依次加 1），用来测分页
+for (const s of data.shops.filter(x => x.trade_copies)) {
+  s.trades = Array.from({ length: s.trade_copies }, (_, i) => {
+    const t = JSON.parse(JSON.stringify(s.trades[0]));
+    t.tid += i;
+    t.sid = String(t.tid);
+    for (const o of t.orders) o.oid += i;
+    return t;
+  });
+}
 
 // 列表外层元素 -> 每行的元素名
 const ROW = {
@@ -158,6 +168,7 @@ const API = {
   'taobao.logistics.dummy.send': (shop, p) => send(shop, p, 'dummy'),
   'taobao.logistics.online.send': (shop, p) => { need(p, 'tid', 'company_code', 'out_sid'); return send(shop, p, 'online'); },
   'taobao.trades.sold.get': (shop, p, f) => {
+    if (+p.page_size > 100) fail(41, 'Invalid arguments:page_size', 'isv.invalid-parameter:page_size', '每页条数不能大于100');
     const rows = shop.trades.filter(t => (!p.status || t.status === p.status) &&
       (!p.start_created || t.created >= p.start_created) && (!p.end_created || t.created <= p.end_created))
       .sort((a, b) => (a.created < b.created ? 1 : -1));

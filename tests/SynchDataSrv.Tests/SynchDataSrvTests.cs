@@ -96,6 +96,12 @@ namespace SynchDataSrv.Tests
 
             Assert.Equal(1, Count("SELECT FTID FROM IC_Trade WHERE FTID=@p0", 40001001L));
             Assert.Equal(0, Count("SELECT FNumIID FROM IC_WebshopGoods WHERE FWebshopID=@p0", Shop));
+
+            // syncWEBID names no shop: nothing to run, the status still goes back to FINISH
+            Setting("syncWEBID", "0", 0);
+            Setting("StartSyncFromVB", "1", 101);
+            Tick();
+            Assert.Equal("0", Flag("FSettingValue"));
         }
 
         [Fact]
@@ -219,6 +225,17 @@ namespace SynchDataSrv.Tests
             Assert.Equal(1, Count("SELECT FNumIID FROM IC_WebshopGoods WHERE FWebshopID=@p0 AND FNumIID=@p1", Shop, 10001001L));
             Assert.Equal(1, Count("SELECT FTID FROM IC_Trade WHERE FTID=@p0", 40001001L));
             Assert.Equal("0", Flag("FSettingValue"));
+        }
+
+        [Fact]
+        public void ReloginRestartsWithTheNewAccount()
+        {
+            // The menu's steps after creating AcctMgr (a COM object Mono cannot create; the KIC stand-in's
+            // class here): log in with the account in KICPropsString, then OnStart.
+            Invoke(form, "DoKICLogin", new object[] { Activator.CreateInstance(typeof(MainForm).GetMethod("DoKICLogin", Any).GetParameters()[0].ParameterType.GetElementType()) });
+            Invoke(form, "OnStart");
+
+            Assert.Contains("Initial Catalog=K3Relogin;", (string)typeof(KingDee.K3MidData.MidData).GetField("strConnectString", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
         }
 
         [Fact]

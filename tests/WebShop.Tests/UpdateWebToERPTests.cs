@@ -89,6 +89,20 @@ namespace WebShop.Tests
         }
 
         [Fact]
+        public void GetWeborder_FetchesEveryPageOfAShopWithManyTrades()
+        {
+            WebshopToStorage storage = Db.Shop("WS-MANY", 3);
+            SetOrderSynchState("WAIT_SELLER_SEND_GOODS");
+            Db.Query("DELETE FROM IC_Trade WHERE FWebShopID='WS-MANY'");
+
+            m_update.GetWeborder(storage);
+            SetOrderSynchState("WAIT_SELLER_SEND_GOODS,WAIT_BUYER_CONFIRM_GOODS");
+
+            // 网关的店铺 3 有 501 笔交易：每页至多 100 行，共 6 页
+            Assert.Equal(501, Db.Query("SELECT FTID FROM IC_Trade WHERE FWebShopID='WS-MANY'").Rows.Count);
+        }
+
+        [Fact]
         public void UpdateTradeAndOrdersToERP_FailedTradeDoesNotStopThePage()
         {
             WebshopToStorage storage = Db.Shop("WS-PAGE", 1);
