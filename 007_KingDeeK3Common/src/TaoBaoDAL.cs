@@ -1333,6 +1333,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                             iAuxPropID = int.Parse(dtAuxPropID.Rows[0]["FItemID"].ToString());
                         }
                     }
+                    bResult = iAuxPropID != 0;//找到辅助属性内码才算有对应
                 }
 
 
@@ -1553,7 +1554,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
         private static string GetWebshopGoodsStrSql()
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("SET ANSI_WARNINGS OFF");
+            strSql.Append("SET ANSI_WARNINGS OFF ");
             strSql.Append(@"IF NOT EXISTS (SELECT TOP 1 1 FROM [IC_WebshopGoods] WHERE  [FCID2]=@cID2 AND [FNumIID]=@numiid and [FWebshopID]=@webshopID) ");
             strSql.Append(" BEGIN ");
             strSql.Append(@" INSERT INTO [IC_WebshopGoods]([FDetailURL],[FNumIID],[FTitle],[FNick],[FType],[FPropsName],[FPromotedService],[FCID2],
@@ -1585,7 +1586,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                                                          [FWapDetailURL]=@wapDetailURL,[FCodPostageID]=@codPostageID,[FSellPromise]=@sellPromise
                                                 WHERE [FCID2]=@cID2 AND [FNumIID]=@numiid and [FWebshopID]=@webshopID");
             strSql.Append(" END");
-            strSql.Append("SET ANSI_WARNINGS ON");
+            strSql.Append(" SET ANSI_WARNINGS ON");
             return strSql.ToString();
         }
 
@@ -1937,6 +1938,10 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     int orderID = 0;//新建单据的单据头内码返回值
                     bool bNewBill = false;
                     orderID = GetSEOrderInterID(trade.TId.ToString(), out bNewBill);
+                    if (orderID == 0)//取内码失败（已写日志），不转换该交易
+                    {
+                        continue;
+                    }
                     strOrderBillNo = GetSEOrderBillNo(trade.TId.ToString());
                     string strWeb2ERPOrderIU = string.Empty;
                     string strWeb2ERPOrderInsert = string.Empty;
@@ -1979,7 +1984,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                         }
                         catch (Exception ex)
                         {
-                            Log.Write("同步单据体字段失败！  " + ex.Message);                                  
+                            Log.Write("同步单据体字段失败！  " + ex.Message);
+                            strConvertSrcOrderEntryID = "-1";//转换异常按出错处理，不写入该交易
                         }
                         if (strConvertSrcOrderEntryID.Equals("-1") || strConvertSrcOrderEntryID.Equals("-2")
                             || strConvertSrcOrderEntryID.Equals("-3") || strConvertSrcOrderEntryID.Equals("-4") )//如果出错就返回
@@ -2837,6 +2843,10 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             string strAuxPropID)
         {
             string strIDList = string.Empty;
+            if (dtStock.Rows.Count == 0)//没有物料行时可用库存为 0
+            {
+                return 0;
+            }
             foreach (DataRow dr in dtStock.Rows)
             {
                 strIDList += dr["FItemID"].ToString() + ",";
@@ -3646,12 +3656,13 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                 {
                     dtimeBeginTime  = Convert.ToDateTime(dr["FBeginTime"]);
                     dtimeEndTime = Convert.ToDateTime(dr["FEndTime"]);
+                    int iInterval = Math.Max(1, parser.NullColumnInt(dr["FInterval"]) ?? 1);//同步间隔，为空或小于 1 时按 1 个单位
                     #region 以小时为单位循环的同步计划
                     if (dr["FIntervalUnit"].ToString() == "H")
                     {
                         while (dtimeBeginTime < dtimeEndTime)
                         {
-                            dtimeBeginTime = dtimeBeginTime.AddHours(1);
+                            dtimeBeginTime = dtimeBeginTime.AddHours(iInterval);
                             Dictionary<string, string> dictTime = new Dictionary<string, string>();                          
                             dictTime[dr["FWebShopID"].ToString()] = dtimeBeginTime.ToString("HH:mm:ss");                           
                             lstDictTime.Add(dictTime);
@@ -3665,7 +3676,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     {
                         while (dtimeBeginTime < dtimeEndTime)
                         {
-                            dtimeBeginTime = dtimeBeginTime.AddMinutes(1);
+                            dtimeBeginTime = dtimeBeginTime.AddMinutes(iInterval);
                             Dictionary<string, string> dictTime = new Dictionary<string, string>();
 
                             dictTime[dr["FWebShopID"].ToString()] = dtimeBeginTime.ToString("HH:mm:ss");
@@ -3679,10 +3690,10 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     {
                         while (dtimeBeginTime < dtimeEndTime)
                         {
-                            dtimeBeginTime = dtimeBeginTime.AddSeconds(1);
+                            dtimeBeginTime = dtimeBeginTime.AddSeconds(iInterval);
                             Dictionary<string, string> dictTime = new Dictionary<string, string>();
 
-                            dictTime[dr["FWebShopID"].ToString()] = dtimeBeginTime.ToLongTimeString();
+                            dictTime[dr["FWebShopID"].ToString()] = dtimeBeginTime.ToString("HH:mm:ss");
                          
                             lstDictTime.Add(dictTime);
                         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text;
 using System.Data.SqlClient;
 using KingDee.K3Common;
 using KingDee.K3MidData;
@@ -63,6 +64,92 @@ namespace K3Common.Tests
             List<string> lstTime = TaoBaoDAL.GetSynTimeQueue().Where(d => d.ContainsKey(strWebshopID)).Select(d => d[strWebshopID]).ToList();
 
             Assert.Equal(new[] { "09:00:00", "10:00:00" }, lstTime);
+        }
+
+        [Fact]
+        public void GetSynTimeQueue_StepsByTheInterval()
+        {
+            Db.Connect();
+            string strWebshopID = NewID();
+            foreach (object[] row in new[] { new object[] { 2, "H", 8, 0, 12, 0 }, new object[] { 30, "M", 13, 0, 14, 0 }, new object[] { 20, "S", 15, 0, 15, 1 } })
+            {
+                Db.Query(@"INSERT INTO IC_SynchSettingTime (FSynchType,FInterval,FIntervalUnit,FBeginTime,FEndTime,FWebShopID)
+                           VALUES (1,@interval,@unit,@beginTime,@endTime,@id)", "@interval", row[0], "@unit", row[1],
+                    "@beginTime", new DateTime(2024, 1, 1, (int)row[2], (int)row[3], 0), "@endTime", new DateTime(2024, 1, 1, (int)row[4], (int)row[5], 0), "@id", strWebshopID);
+            }
+
+            List<string> lstTime = TaoBaoDAL.GetSynTimeQueue().Where(d => d.ContainsKey(strWebshopID)).Select(d => d[strWebshopID]).ToList();
+
+            Assert.Equal(new[] { "10:00:00", "12:00:00", "13:30:00", "14:00:00", "15:00:20", "15:00:40", "15:01:00" }, lstTime);
+        }
+
+        [Fact]
+        public void HaveRelationAuxID_SingleAuxFound_ReportsRelation()
+        {
+            Db.Connect();
+            WebshopToStorage storage = new WebshopToStorage();
+            storage.WebshopID = NewID();
+            string strCode = NewID();
+            Db.Query("INSERT INTO IC_WebAttrName (FCid,FPid,FPropName) VALUES (7001,1627207,@name)", "@name", strCode + "颜色");
+            Db.Query("INSERT INTO IC_WebAttrValue (FCid,FPid,FVid,FName) VALUES (7001,1627207,28320,@name)", "@name", strCode + "白色");
+            Db.Query(@"INSERT INTO IC_GoodsToMaterielAttr (FWebAttrType,FWebAttrName,FMaterielCode,FAttrType,FAttrCode,FAttrName,FWebshopID)
+                       VALUES (@type,@name,'TS-001',3001,@code,'白色',@id)", "@type", strCode + "颜色", "@name", strCode + "白色", "@code", strCode, "@id", storage.WebshopID);
+            Db.Query("INSERT INTO t_AuxItem (FItemID,FItemClassID,FNumber,FName) VALUES (30011,3001,@code,'白色')", "@code", strCode);
+            int iAuxPropID = 0;
+            StringBuilder sbErrorSKU = new StringBuilder();
+
+            bool bHave = TaoBaoDAL.HaveRelationAuxID(storage, new[] { "1627207:28320" }, 7001, 3001, ref iAuxPropID, ref sbErrorSKU, "TS-001");
+
+            Assert.Equal(30011, iAuxPropID);
+            Assert.True(bHave);
+        }
+
+        [Fact]
+        public void GetAvailableStockNumber_NoStockRows_IsZero()
+        {
+            Db.Connect();
+            DataTable dtStock = new DataTable();
+            dtStock.Columns.Add("FItemID");
+
+            Assert.Equal(0m, TaoBaoDAL.GetAvailableStockNumber(dtStock, "01", "0"));
+        }
+
+        [Fact]
+        public void ConvertTradeToWeb2ERP_LineThatFailsToConvert_WritesNothingOfTheTrade()
+        {
+            Db.Connect();
+            string strWebshopID = new Random().Next(100000, 999999).ToString();
+            AddShop(strWebshopID, 0);
+            WebshopToStorage storage = TaoBaoDAL.GetStorageInstance(strWebshopID);
+            //第二行商品的计量单位换算率为 0，转换该行时出错
+            Db.Query("IF NOT EXISTS (SELECT 1 FROM t_MeasureUnit WHERE FItemID=90) BEGIN INSERT INTO t_MeasureUnit (FMeasureUnitID,FItemID,FNumber,FName,FCoefficient) VALUES (90,90,'ZERO','零率',0) END");
+            Db.Query("INSERT INTO IC_GoodsToMateriel (FMaterielCode,FNumIID,FWebshopID,FUnit,FUnitID) VALUES ('TS-001',31,@id,'件',1)", "@id", strWebshopID);
+            Db.Query("INSERT INTO IC_GoodsToMateriel (FMaterielCode,FNumIID,FWebshopID,FUnit,FUnitID) VALUES ('DR-002',32,@id,'零率',90)", "@id", strWebshopID);
+            Trade trade = new Trade();
+            trade.TId = DateTime.Now.Ticks / 10000 % 100000000000 * 10;
+            trade.WebshopID = strWebshopID;
+            trade.ReceiverName = "张三";
+            trade.ReceiverAddress = "文三路 1 号";
+            trade.Payment = 30;
+            for (int i = 1; i <= 2; i++)
+            {
+                WebOrder order = new WebOrder();
+                order.OID = trade.TId + i;
+                order.TradeId = trade.TId;
+                order.NumIId = 30 + i;
+                order.Num = 1;
+                order.Price = 15;
+                order.Payment = 15;
+                trade.orders.Add(order);
+            }
+            List<Trade> lstSynTrades = new List<Trade>();
+
+            TaoBaoDAL.UpdateTradeAndOrdersToERP(storage, new List<Trade> { trade }, ref lstSynTrades, 1, 1);
+            TaoBaoDAL.ConvertTradeToWeb2ERP(storage, lstSynTrades, 1, 1);
+
+            Assert.Single(lstSynTrades);
+            Assert.Empty(Db.Query("SELECT 1 FROM IC_Web2ERPOrders WHERE FSiteOrderID=@tid", "@tid", trade.TId.ToString()).Rows);
+            Assert.Empty(Db.Query("SELECT 1 FROM IC_Web2ERPOrdersEntry WHERE FSiteOrderID=@oid", "@oid", (trade.TId + 1).ToString()).Rows);
         }
 
         [Fact]
