@@ -308,8 +308,25 @@ namespace IXDEDOR {
 		/// Dispose
 		/// </summary>
 		public void Dispose() {
-			// Only suppresses finalization. It leaves the sink list and the connection point as
-			// they are, so sinks are unregistered only through the remove methods.
+			// Unregisters every sink still advised and releases the connection point, as removing
+			// the last sink does, so nothing is left for finalization.
+			bool lockTaken = false;
+			try {
+				System.Threading.Monitor.Enter(this, ref lockTaken);
+				if ((this.m_ConnectionPoint != null)) {
+					foreach (IXDEDOR._ITaskServiceEvents_SinkHelper eventSinkHelper in this.m_aEventSinkHelpers) {
+						this.m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
+					}
+					System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
+			finally {
+				if (lockTaken) {
+					System.Threading.Monitor.Exit(this);
+				}
+			}
 			System.GC.SuppressFinalize( this );
 		}
     }

@@ -77,6 +77,19 @@ namespace IXDEDOR.Tests
         }
 
         [Fact]
+        public void DisposeUnadvisesEverySinkAndReleasesTheConnectionPoint()
+        {
+            FakePoint cp = new FakePoint();
+            _ITaskServiceEvents_Event events = NewProvider(cp);
+            events.add_OnTaskFinish(OnFinish);
+            events.add_OnNewProgress(OnProgress);
+
+            // 释放连接点的 Marshal.ReleaseComObject 只收 COM 对象，受管的替身在此抛出 ArgumentException
+            Assert.Throws<ArgumentException>(() => ((IDisposable)events).Dispose());
+            Assert.Equal(new[] { 1, 2 }, cp.Unadvised);
+        }
+
+        [Fact]
         public void FailedConnectionPointLookupIsRetriedByTheNextAddAndRemoveBeforeThatDoesNothing()
         {
             FakePoint cp = new FakePoint();
