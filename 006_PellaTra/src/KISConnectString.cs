@@ -6,7 +6,7 @@ namespace PellaTra
     public class KISConnectString
     {
         private string mConnectString = string.Empty;
-        private Dictionary<string, string> mConnectDictionary = new Dictionary<string, string>();
+        private Dictionary<string, string> mConnectDictionary = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         public KISConnectString(string connectString)
         {
@@ -134,9 +134,9 @@ namespace PellaTra
                 {
                     continue;
                 }
-                string key = oneProp.Substring(0, sp);
+                string key = oneProp.Substring(0, sp).Trim();
                 string val = oneProp.Substring(sp + 1);
-                mConnectDictionary.Add(key, val);
+                mConnectDictionary[key] = val;
             }
         }
     }

@@ -35,6 +35,17 @@ namespace PellaTra.Tests
         }
 
         [Fact]
+        public void ConnectStringKeysAreTrimmedAndCaseInsensitive()
+        {
+            KISConnectString cs = new KISConnectString("ConnectString={Provider=SQLOLEDB.1; user id=sa; Password=p@ss; Data Source=127.0.0.1,14330; initial catalog=AIS_TEST}");
+
+            Assert.Equal("sa", cs.UserID);
+            Assert.Equal("p@ss", cs.Password);
+            Assert.Equal("127.0.0.1,14330", cs.DataSource);
+            Assert.Equal("AIS_TEST", cs.InitialCatalog);
+        }
+
+        [Fact]
         public void InfoAndErrorAreWrittenThroughLog4netConfig()
         {
             string strMark = Guid.NewGuid().ToString("N");
