@@ -1,4 +1,6 @@
 using System;
+using System.Data.Common;
+using System.Data.Entity.Infrastructure.Interception;
 using System.Data.SqlClient;
 using System.Reflection;
 using Xunit;
@@ -43,11 +45,11 @@ namespace ZenreNor.Tests
             }
         }
 
-        /// <summary>像 Program.Main 那样带一个 props 字符串启动：FormMain_Load（心跳 + 同步）。</summary>
+        /// <summary>像 Program.Main 那样带一个 props 字符串启动（openNetShopWeb 为 null 时不带启动参数）：FormMain_Load（心跳 + 同步）。</summary>
         static Exception Load(string openNetShopWeb = "0")
         {
             typeof(FormMain).Assembly.GetType("ZenreNor.Program").GetField("mArgs", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, new System.Collections.Generic.List<string> { Props + openNetShopWeb });
+                .SetValue(null, openNetShopWeb == null ? new System.Collections.Generic.List<string>() : new System.Collections.Generic.List<string> { Props + openNetShopWeb });
             using (var form = new FormMain())
             {
                 try
@@ -162,6 +164,43 @@ namespace ZenreNor.Tests
             Assert.Null(Load());
 
             Assert.Equal(flagAfter, Profile("NowRunUpdateDataFlag"));
+        }
+
+        /// <summary>不带启动参数时程序连默认库 dbserver.example；测试把它转到 SQL Server 替身。</summary>
+        class DefaultDbToStandIn : DatabaseLogFormatter
+        {
+            public DefaultDbToStandIn() : base(s => { }) { }
+
+            public override void Opening(DbConnection connection, DbConnectionInterceptionContext interceptionContext)
+            {
+                if (connection.DataSource == "dbserver.example") connection.ConnectionString = Db;
+            }
+        }
+
+        [Theory]
+        [InlineData("0", "1", -20, 0)]      // 心跳：本机（127.0.0.1）的运行 15 分钟没有心跳即释放
+        [InlineData("1", "1", 0, -4 * 24)]  // 完整同步超过 3 天未结束
+        [InlineData("1", "2", 0, -7)]       // 增量同步超过 3 个周期（2 小时）
+        [InlineData("1", "0", 0, 0)]        // 同步跑完，finally 放回标志
+        public void LoadWithoutArgumentsRecordsDefaultUserAndIP(string hasService, string flag, int heartbeatMinutes, int runHours)
+        {
+            Reset(new DateTime(1900, 1, 1), true, "HasOrder100Service", hasService, "NowRunUpdateDataFlag", flag, "NowRunUpdateDataIP", "127.0.0.1",
+                "NowRunUpdateDataDateTime", DateTime.Now.AddHours(runHours).ToString("yyyy-MM-dd HH:mm:ss"),
+                "NowRefushControlDateTime", DateTime.Now.AddMinutes(heartbeatMinutes).ToString("yyyy-MM-dd HH:mm:ss"));
+            var interceptor = new DefaultDbToStandIn();
+            DbInterception.Add(interceptor);
+            try
+            {
+                Assert.Null(Load(null));
+            }
+            finally
+            {
+                DbInterception.Remove(interceptor);
+            }
+
+            Assert.Equal("0", Profile("NowRunUpdateDataFlag"));
+            if (hasService == "1")
+                Assert.Equal("NoUserName", Profile("NowRunUpdateDataUser"));
         }
 
         [Fact]

@@ -198,7 +198,7 @@ namespace ZenreNor
                     {
                         // A run held by this same IP is freed after the 15-minute limit; a run
                         // held by another IP is freed only after a full hour without a heartbeat.
-                        if (NowRunUpdateDataIP == objKISPropsStringParser.IP)
+                        if (NowRunUpdateDataIP == (objKISPropsStringParser == null ? "127.0.0.1" : objKISPropsStringParser.IP))
                         {
                             objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataFlag", "0", "");
                             // The flag is cleared first so the forced DoUpdateDataFromOrder100
@@ -330,8 +330,8 @@ namespace ZenreNor
                         if (dtNowRunUpdateDataDateTime < DateTime.Now.AddDays(-3d)) // 超过3天仍未结束，认为执行已“意外中断”
                         {
                             objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataFlag", "0", "");
-                            objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataUser", objKISPropsStringParser.UserName, "");
-                            objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataIP", objKISPropsStringParser.IP, "");
+                            objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataUser", objKISPropsStringParser == null ? "NoUserName" : objKISPropsStringParser.UserName, "");
+                            objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataIP", objKISPropsStringParser == null ? "127.0.0.1" : objKISPropsStringParser.IP, "");
                         }
                     }
                     return;
@@ -345,8 +345,8 @@ namespace ZenreNor
                         if (dtNowRunUpdateDataDateTime < DateTime.Now.AddHours(-3d * Properties.Settings.Default.UpdateDataFromOrder100Interval)) // 超过3个定时周期，看来定时器也“无法工作”了
                         {
                             objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataFlag", "0", "");
-                            objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataUser", objKISPropsStringParser.UserName, "");
-                            objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataIP", objKISPropsStringParser.IP, "");
+                            objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataUser", objKISPropsStringParser == null ? "NoUserName" : objKISPropsStringParser.UserName, "");
+                            objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataIP", objKISPropsStringParser == null ? "127.0.0.1" : objKISPropsStringParser.IP, "");
                         }
                     }
                     return;
@@ -475,8 +475,8 @@ namespace ZenreNor
                     // the flag goes back to "0" and this workstation is recorded as the last
                     // runner.
                     objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataFlag", "0", "");
-                    objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataUser", objKISPropsStringParser.UserName, "");
-                    objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataIP", objKISPropsStringParser.IP, "");
+                    objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataUser", objKISPropsStringParser == null ? "NoUserName" : objKISPropsStringParser.UserName, "");
+                    objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataIP", objKISPropsStringParser == null ? "127.0.0.1" : objKISPropsStringParser.IP, "");
                 }
             }
             #endregion 执行，一般是在软件刚启动时执行，用于检查是否需要执行数据更新动作
