@@ -22,7 +22,7 @@ namespace ZenreNor.DatabaseContext
             this.Property(p => p.AlipayWarnMsg).HasMaxLength(30);
             this.Property(p => p.AreaId).HasColumnType("varchar").HasMaxLength(30);
             this.Property(p => p.AvailableConfirmFee).HasColumnType("varchar").HasMaxLength(10);
-            this.Property(p => p.BuyerAlipayNo).HasColumnType("varchar").HasMaxLength(10);
+            this.Property(p => p.BuyerAlipayNo).HasColumnType("varchar").HasMaxLength(30);
             this.Property(p => p.BuyerArea).HasMaxLength(30);
             this.Property(p => p.BuyerCodFee).HasColumnType("varchar").HasMaxLength(10);
             this.Property(p => p.BuyerEmail).HasColumnType("varchar").HasMaxLength(30);
@@ -72,7 +72,7 @@ namespace ZenreNor.DatabaseContext
             this.Property(p => p.SnapshotUrl).HasColumnType("varchar").HasMaxLength(255);
             this.Property(p => p.Status).HasColumnType("varchar").HasMaxLength(30);
             this.Property(p => p.Tid).HasColumnType("varchar").HasMaxLength(30);
-            this.Property(p => p.TimeoutActionTime).HasColumnType("varchar").HasMaxLength(10);
+            this.Property(p => p.TimeoutActionTime).HasColumnType("varchar").HasMaxLength(25);
             this.Property(p => p.Title).HasMaxLength(125);
             this.Property(p => p.TotalFee).HasColumnType("varchar").HasMaxLength(10);
             this.Property(p => p.TradeFrom).HasMaxLength(125);

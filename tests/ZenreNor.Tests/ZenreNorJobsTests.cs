@@ -108,6 +108,9 @@ namespace ZenreNor.Tests
             // 近三个月按创建时间逐日取：200 天前创建的 T20004 不在内
             Assert.Equal(4, Count("tn_trade"));
             Assert.Equal(0, Trades("T20004"));
+            // 买家支付宝账号（手机号）和超时处理时间（完整日期时间）整个存下
+            Assert.Equal("13800000002", Scalar("SELECT BuyerAlipayNo FROM tn_trade WHERE Tid = 'T20002'"));
+            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd") + " 15:00:00", Scalar("SELECT TimeoutActionTime FROM tn_trade WHERE Tid = 'T20002'"));
             Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tn_order o JOIN tn_trade t ON t.TradeID = o.TradeID WHERE t.Tid = 'T20001'")));
             Assert.Equal(1, Count("tn_promotiondetail"));
             // 逐日记录：订单全部关闭的过去日子记 1；有未关闭订单的那天（5 天前）和今天不记
