@@ -21,7 +21,9 @@ function sign(params) {
   const s = Object.keys(params).filter(k => k !== 'sign').sort().map(k => k + params[k]).join('');
   return crypto.createHash('md5').update(data.app_secret + s + data.app_secret, 'utf8').digest('hex').toUpperCase();
 }
-const signedOk = p => p.app_key === data.app_key && p.sign === sign(p);
+// 时间戳（yyyy-MM-dd HH:mm:ss，本地时间）与现在相差超过 10 分钟的请求同签名不对一样拒绝
+const fresh = t => Math.abs(Date.now() - new Date(String(t).replace(' ', 'T'))) <= 10 * 60 * 1000;
+const signedOk = p => p.app_key === data.app_key && p.sign === sign(p) && fresh(p.timestamp);
 
 function send(res, status, body, type) {
   res.writeHead(status, { 'Content-Type': (type || 'application/json') + '; charset=utf-8' });

@@ -98,6 +98,7 @@ namespace ZenreNor.Tests
 
             Assert.Null(Load());
 
+            // 替身拒收时间戳与现在相差 10 分钟以上的请求：取令牌的时间戳须是 24 小时制（下午用 12 小时制就差 12 小时）
             Assert.Equal(2, Count("tn_netshop"));
             Assert.Equal(3, Count("tn_item"));
             Assert.Equal(3, Count("tn_itemimg"));

@@ -199,7 +199,7 @@ namespace ZenreNor
             Dictionary<string, string> paramsDictionary = new Dictionary<string, string>();
             paramsDictionary.Add("from_node_id", mToken);
             paramsDictionary.Add("app_key", mAppKey);
-            paramsDictionary.Add("timestamp", System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));//时间格式必须是这样
+            paramsDictionary.Add("timestamp", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//时间格式必须是这样
             paramsDictionary.Add("sign", KisUnits.SignOrder100Request(paramsDictionary, mAppSecret, true));//签名
             string url = WebUtils.BuildGetUrl(string.Format("{0}shop/list", mApiBaseUri), paramsDictionary);
             Process.Start(url);
@@ -3069,7 +3069,7 @@ namespace ZenreNor
                 paramsDictionary.Add("data", data64);
                 paramsDictionary.Add("v", "1.0");
                 paramsDictionary.Add("app_key", mAppKey);
-                paramsDictionary.Add("timestamp", System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));//时间格式必须是这样
+                paramsDictionary.Add("timestamp", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));//时间格式必须是这样
                 paramsDictionary.Add("sign", KisUnits.SignOrder100Request(paramsDictionary, mAppSecret, true));//签名
 
                 //获得请求token
