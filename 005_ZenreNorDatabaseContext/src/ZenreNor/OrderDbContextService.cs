@@ -594,12 +594,12 @@ namespace ZenreNor
                 {
                     mEndCreated = endCreated;
                 }
-                if (!string.IsNullOrEmpty(mTradeStatus))
+                if (!string.IsNullOrEmpty(tradeStatus))
                 {
                     mTradeStatus = tradeStatus;
                 }
                 //订单交易处理
-                TradesSoldGetResponse tradeResult = GetNetOrders(netShopFID);
+                TradesSoldGetResponse tradeResult = GetNetOrders(netShopFID, mTradeStatus);
                 if (tradeResult == null)
                 {
                     return true;
@@ -623,7 +623,7 @@ namespace ZenreNor
                 }
                 if (pageNo > 0)
                 {
-                    if ((pageNo * pageSize) > totalResults)
+                    if (((pageNo - 1) * pageSize) >= totalResults)
                     {
                         return true;
                     }
@@ -683,12 +683,12 @@ namespace ZenreNor
                 {
                     mEndCreated = endCreated;
                 }
-                if (!string.IsNullOrEmpty(mTradeStatus))
+                if (!string.IsNullOrEmpty(tradeStatus))
                 {
                     mTradeStatus = tradeStatus;
                 }
                 //订单交易处理
-                TradesSoldIncrementGetResponse tradeResult = GetNetIncrementOrders(netShopFID);
+                TradesSoldIncrementGetResponse tradeResult = GetNetIncrementOrders(netShopFID, mTradeStatus);
                 if (tradeResult == null)
                 {
                     return true;
@@ -712,7 +712,7 @@ namespace ZenreNor
                 }
                 if (pageNo > 0)
                 {
-                    if ((pageNo * pageSize) > totalResults)
+                    if (((pageNo - 1) * pageSize) >= totalResults)
                     {
                         return true;
                     }
@@ -767,7 +767,7 @@ namespace ZenreNor
             {
                 mEndCreated = endCreated;
             }
-            if (!string.IsNullOrEmpty(mTradeStatus))
+            if (!string.IsNullOrEmpty(tradeStatus))
             {
                 mTradeStatus = tradeStatus;
             }
@@ -778,7 +778,7 @@ namespace ZenreNor
             try
             {
                 //订单交易处理
-                TradesSoldGetResponse tradeResult = GetNetOrders(netShopFID);
+                TradesSoldGetResponse tradeResult = GetNetOrders(netShopFID, mTradeStatus);
                 if (tradeResult == null)
                 {
                     return true;
@@ -1062,7 +1062,7 @@ namespace ZenreNor
             {
                 mEndCreated = endCreated;
             }
-            if (!string.IsNullOrEmpty(mTradeStatus))
+            if (!string.IsNullOrEmpty(tradeStatus))
             {
                 mTradeStatus = tradeStatus;
             }
@@ -1073,7 +1073,7 @@ namespace ZenreNor
             try
             {
                 //订单交易处理
-                TradesSoldIncrementGetResponse tradeResult = GetNetIncrementOrders(netShopFID);
+                TradesSoldIncrementGetResponse tradeResult = GetNetIncrementOrders(netShopFID, mTradeStatus);
                 if (tradeResult == null)
                 {
                     return true;
@@ -1428,7 +1428,7 @@ namespace ZenreNor
                 }
                 if (pageNo > 0)
                 {
-                    if ((pageNo * pageSize) > totalResults)
+                    if (((pageNo - 1) * pageSize) >= totalResults)
                     {
                         return true;
                     }
