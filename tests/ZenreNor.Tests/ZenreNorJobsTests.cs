@@ -1,4 +1,6 @@
 using System;
+using System.Data.Common;
+using System.Data.Entity.Infrastructure.Interception;
 using System.Data.SqlClient;
 using System.Reflection;
 using Xunit;
@@ -43,11 +45,11 @@ namespace ZenreNor.Tests
             }
         }
 
-        /// <summary>像 Program.Main 那样带一个 props 字符串启动：FormMain_Load（心跳 + 同步）。</summary>
+        /// <summary>像 Program.Main 那样带一个 props 字符串启动（openNetShopWeb 为 null 时不带启动参数）：FormMain_Load（心跳 + 同步）。</summary>
         static Exception Load(string openNetShopWeb = "0")
         {
             typeof(FormMain).Assembly.GetType("ZenreNor.Program").GetField("mArgs", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, new System.Collections.Generic.List<string> { Props + openNetShopWeb });
+                .SetValue(null, openNetShopWeb == null ? new System.Collections.Generic.List<string>() : new System.Collections.Generic.List<string> { Props + openNetShopWeb });
             using (var form = new FormMain())
             {
                 try
@@ -96,6 +98,7 @@ namespace ZenreNor.Tests
 
             Assert.Null(Load());
 
+            // 替身拒收时间戳与现在相差 10 分钟以上的请求：取令牌的时间戳须是 24 小时制（下午用 12 小时制就差 12 小时）
             Assert.Equal(2, Count("tn_netshop"));
             Assert.Equal(3, Count("tn_item"));
             Assert.Equal(3, Count("tn_itemimg"));
@@ -106,6 +109,9 @@ namespace ZenreNor.Tests
             // 近三个月按创建时间逐日取：200 天前创建的 T20004 不在内
             Assert.Equal(4, Count("tn_trade"));
             Assert.Equal(0, Trades("T20004"));
+            // 买家支付宝账号（手机号）和超时处理时间（完整日期时间）整个存下
+            Assert.Equal("13800000002", Scalar("SELECT BuyerAlipayNo FROM tn_trade WHERE Tid = 'T20002'"));
+            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd") + " 15:00:00", Scalar("SELECT TimeoutActionTime FROM tn_trade WHERE Tid = 'T20002'"));
             Assert.Equal(2, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM tn_order o JOIN tn_trade t ON t.TradeID = o.TradeID WHERE t.Tid = 'T20001'")));
             Assert.Equal(1, Count("tn_promotiondetail"));
             // 逐日记录：订单全部关闭的过去日子记 1；有未关闭订单的那天（5 天前）和今天不记
@@ -162,6 +168,43 @@ namespace ZenreNor.Tests
             Assert.Null(Load());
 
             Assert.Equal(flagAfter, Profile("NowRunUpdateDataFlag"));
+        }
+
+        /// <summary>不带启动参数时程序连默认库 dbserver.example；测试把它转到 SQL Server 替身。</summary>
+        class DefaultDbToStandIn : DatabaseLogFormatter
+        {
+            public DefaultDbToStandIn() : base(s => { }) { }
+
+            public override void Opening(DbConnection connection, DbConnectionInterceptionContext interceptionContext)
+            {
+                if (connection.DataSource == "dbserver.example") connection.ConnectionString = Db;
+            }
+        }
+
+        [Theory]
+        [InlineData("0", "1", -20, 0)]      // 心跳：本机（127.0.0.1）的运行 15 分钟没有心跳即释放
+        [InlineData("1", "1", 0, -4 * 24)]  // 完整同步超过 3 天未结束
+        [InlineData("1", "2", 0, -7)]       // 增量同步超过 3 个周期（2 小时）
+        [InlineData("1", "0", 0, 0)]        // 同步跑完，finally 放回标志
+        public void LoadWithoutArgumentsRecordsDefaultUserAndIP(string hasService, string flag, int heartbeatMinutes, int runHours)
+        {
+            Reset(new DateTime(1900, 1, 1), true, "HasOrder100Service", hasService, "NowRunUpdateDataFlag", flag, "NowRunUpdateDataIP", "127.0.0.1",
+                "NowRunUpdateDataDateTime", DateTime.Now.AddHours(runHours).ToString("yyyy-MM-dd HH:mm:ss"),
+                "NowRefushControlDateTime", DateTime.Now.AddMinutes(heartbeatMinutes).ToString("yyyy-MM-dd HH:mm:ss"));
+            var interceptor = new DefaultDbToStandIn();
+            DbInterception.Add(interceptor);
+            try
+            {
+                Assert.Null(Load(null));
+            }
+            finally
+            {
+                DbInterception.Remove(interceptor);
+            }
+
+            Assert.Equal("0", Profile("NowRunUpdateDataFlag"));
+            if (hasService == "1")
+                Assert.Equal("NoUserName", Profile("NowRunUpdateDataUser"));
         }
 
         [Fact]
