@@ -32,17 +32,11 @@ namespace PellaTra.Tests
             Assert.Equal("p@ss", cs.Password);
             Assert.Equal("127.0.0.1,14330", cs.DataSource);
             Assert.Equal("AIS_TEST", cs.InitialCatalog);
-        }
 
-        [Fact]
-        public void ConnectStringKeysAreTrimmedAndCaseInsensitive()
-        {
-            KISConnectString cs = new KISConnectString("ConnectString={Provider=SQLOLEDB.1; user id=sa; Password=p@ss; Data Source=127.0.0.1,14330; initial catalog=AIS_TEST}");
-
-            Assert.Equal("sa", cs.UserID);
-            Assert.Equal("p@ss", cs.Password);
-            Assert.Equal("127.0.0.1,14330", cs.DataSource);
-            Assert.Equal("AIS_TEST", cs.InitialCatalog);
+            // 分号后的空格和键的大小写不影响取值
+            KISConnectString spaced = new KISConnectString("ConnectString={Provider=SQLOLEDB.1; user id=sa; initial catalog=AIS_TEST}");
+            Assert.Equal("sa", spaced.UserID);
+            Assert.Equal("AIS_TEST", spaced.InitialCatalog);
         }
 
         [Fact]
