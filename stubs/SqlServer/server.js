@@ -30,7 +30,7 @@ function mkctx(conn, params) {
     }
   };
 }
-runBatch(fs.readFileSync(path.join(__dirname, '../../007_KingDeeK3Common/sql/IC_Schema.sql'), 'utf8'), mkctx());
+runBatch(fs.readFileSync(path.join(__dirname, '../../KingDee.K3Common/sql/IC_Schema.sql'), 'utf8'), mkctx());
 runBatch(TABLES, mkctx());
 if (fs.existsSync(seedFile)) {
   const seed = JSON.parse(fs.readFileSync(seedFile, 'utf8'));
