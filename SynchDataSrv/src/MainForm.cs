@@ -26,7 +26,6 @@ using Top.Api.Response;
 using UpdateERPToWebShop;
 using UpdateWebToERP;
 using DownloadWebShopData;
-using SynDataSrv;
 using TaoBao.Model;
 using System.Threading;
 using KICLogin;

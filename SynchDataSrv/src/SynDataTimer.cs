@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace SynDataSrv
+namespace SynchDataSrv
 {
     /// <summary>
     /// 同步计时器，带同步时间点队列

@@ -16,7 +16,6 @@ using Top.Api.Request;
 using UpdateERPToWebShop;
 using UpdateWebToERP;
 using DownloadWebShopData;
-using SynDataSrv;
 using TaoBao.Model;
 using KICLogin;
 
