@@ -594,7 +594,7 @@ namespace SynchDataSrv
             }
         }
 
-        private void mnuLogin_Click(object sender, EventArgs e)
+        private void mnuStartSync_Click(object sender, EventArgs e)
         {
             if (OnStart())
             {
@@ -716,7 +716,7 @@ namespace SynchDataSrv
             mnuStartSync.Name = "mnuStartSync";
             mnuStartSync.Size = new Size(118, 22);
             mnuStartSync.Text = "立即同步";
-            mnuStartSync.Click += new EventHandler(mnuLogin_Click);
+            mnuStartSync.Click += new EventHandler(mnuStartSync_Click);
             // mnuOption
             mnuOption.Name = "mnuOption";
             mnuOption.Size = new Size(118, 22);
