@@ -604,7 +604,7 @@ namespace SynchDataSrv
                     // Resetting the status to 0 (FINISH) clears a leftover DEALING so that
                     // Execute's status check lets this run through. isSynOK still blocks it if a
                     // run is active in this process.
-                    TaoBaoDAL.SetStartFromVBFlag(0);//恢复等待同步进入同步线程
+                    TaoBaoDAL.SetStartFromVBFlag(Convert.ToInt32(APPSTATUS.FINISH));//恢复等待同步进入同步线程
                     //改为直接在这里响应，不必关心时间队列
                     Execute(MainForm.StartSyncDataMode.SrvTrigger);
                 }
