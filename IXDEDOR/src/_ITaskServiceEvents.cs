@@ -1,11 +1,11 @@
 /*
- * IXDEDOR 组件中其余文件用到、但第一版没有的 COM 互操作声明：
+ * TaskService 的事件和 IXDEDOR 组件的其余 COM 互操作声明：
  * 事件源接口 _ITaskServiceEvents、事件接口 _ITaskServiceEvents_Event（add_/remove_ 方法形式）、
  * 三个事件委托、IHashtable、IKFBase，以及 coclass 接口 BaseUtil、Globals、TaskService、
- * PerformanceCounter、StringBuilder。只含代码用到的成员。
- * TaskServiceClass（IXDEDOR.2.cs，已标为 partial）在此补上它实现 _ITaskServiceEvents_Event 所需的六个方法。
- * GUID：_ITaskServiceEvents 取自 _ITaskServiceEvents_EventProvider 中的事件接口 GUID，
- * coclass 接口取其默认接口的 GUID；IHashtable、IKFBase 的 GUID 在文件中没有，为新定的固定值。
+ * PerformanceCounter、StringBuilder。
+ * TaskServiceClass 的这一部分是它实现 _ITaskServiceEvents_Event 的六个方法（其余成员在 TaskServiceClass.cs）。
+ * _ITaskServiceEvents 的 GUID 即 _ITaskServiceEvents_EventProvider 查找连接点所用的事件接口 GUID，
+ * coclass 接口的 GUID 与其默认接口相同。
  */
 namespace IXDEDOR
 {
