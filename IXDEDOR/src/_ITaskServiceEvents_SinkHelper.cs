@@ -8,29 +8,29 @@ namespace IXDEDOR {
         public IXDEDOR._ITaskServiceEvents_OnNewStatusEventHandler m_OnNewStatusDelegate;
         public IXDEDOR._ITaskServiceEvents_OnNewProgressEventHandler m_OnNewProgressDelegate;
         public int m_dwCookie;
-        public void OnTaskFinish(string a, IXDEDOR.IAsyncResult b)
+        public void OnTaskFinish(string strTaskID, IXDEDOR.IAsyncResult oResult)
         {
             if (m_OnTaskFinishDelegate != null)
             {
-                m_OnTaskFinishDelegate(a, b);
+                m_OnTaskFinishDelegate(strTaskID, oResult);
                 return;
             }
         }
 
-        public void OnNewStatus(string a, string b)
+        public void OnNewStatus(string strTaskID, string strStatus)
         {
             if (m_OnNewStatusDelegate != null)
             {
-                m_OnNewStatusDelegate(a, b);
+                m_OnNewStatusDelegate(strTaskID, strStatus);
                 return;
             }
         }
 
-        public void OnNewProgress(string a, double b)
+        public void OnNewProgress(string strTaskID, double dblPercentage)
         {
             if (m_OnNewProgressDelegate != null)
             {
-                m_OnNewProgressDelegate(a, b);
+                m_OnNewProgressDelegate(strTaskID, dblPercentage);
                 return;
             }
         }
