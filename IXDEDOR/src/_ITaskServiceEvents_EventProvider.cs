@@ -59,7 +59,7 @@ namespace IXDEDOR {
             // If this lookup throws, m_ConnectionPoint stays null, and the next add call runs Init
             // again.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref tempRef_EventInterface, out tempConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tempConnectionPoint));
+            this.m_ConnectionPoint = tempConnectionPoint;
             // The list exists only between the first add and the removal of the last sink, so the
             // remove methods treat null as having nothing to remove.
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
