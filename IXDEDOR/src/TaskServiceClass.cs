@@ -10,7 +10,7 @@ namespace IXDEDOR
     [System.Runtime.InteropServices.GuidAttribute("F8CE03F6-F942-46E9-AEF4-00799497C324")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("IXDEDOR._ITaskServiceEvents\0\0")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(2)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
     [System.Runtime.InteropServices.ComImportAttribute()]
     public partial class TaskServiceClass : ITaskService, TaskService, _ITaskServiceEvents_Event {
         
