@@ -32,8 +32,7 @@ namespace DownloadWebShopData
         // 获取网店与仓库的对应关系
         public List<WebshopToStorage> GetWebShopToStorage(int mode)
         {
-            List<WebshopToStorage> lstStorage = TaoBaoDAL.GetWebshopToStorages(mode);
-            return lstStorage;
+            return TaoBaoDAL.GetWebshopToStorages(mode);
         }
 
         //下载产品
@@ -70,7 +69,7 @@ namespace DownloadWebShopData
                 TaoBaoDAL.GetWebshopGoodsCatalog(lstCatalog);
 
                 Log.Write("DownloadWebAttrName 开始从淘宝获取所有的类目属性名,并保存至数据库");
-                int iPageSize = (int)Math.Ceiling((double)((float)lstCatalog.Count / (float)PAGE_COUNT));
+                int iPageSize = (int)Math.Ceiling((float)lstCatalog.Count / PAGE_COUNT);
                 DownloadWebInfoHandler attrNameHandler = new DownloadWebInfoHandler(DownloadWebAttrName);
                 IAsyncResult[] attrNameResults = new IAsyncResult[PAGE_COUNT];
                 for (int page = 1; page <= PAGE_COUNT; page++)
@@ -89,7 +88,7 @@ namespace DownloadWebShopData
                 }
 
                 Log.Write("DownloadSkuInfo 开始从淘宝获取所有的Sku值,并保存至数据库");
-                iPageSize = (int)Math.Ceiling((double)((float)m_lstWebGoods.Count / (float)PAGE_COUNT));
+                iPageSize = (int)Math.Ceiling((float)m_lstWebGoods.Count / PAGE_COUNT);
                 DownloadSkuInfoHandler skuHandler = new DownloadSkuInfoHandler(DownloadSkuInfo);
                 IAsyncResult[] skuResults = new IAsyncResult[PAGE_COUNT];
                 for (int page = 1; page <= PAGE_COUNT; page++)
@@ -224,7 +223,7 @@ namespace DownloadWebShopData
                     {
                         iTotalResults = int.Parse(totalNodes.Item(n).InnerText);
                     }
-                    iPageSize = (int)Math.Ceiling((double)((float)iTotalResults / (float)PAGE_COUNT));
+                    iPageSize = (int)Math.Ceiling((float)iTotalResults / PAGE_COUNT);
 
                     GetGoodsHandler handler = new GetGoodsHandler(GetGoodsByThread);
                     IAsyncResult[] results = new IAsyncResult[PAGE_COUNT];
