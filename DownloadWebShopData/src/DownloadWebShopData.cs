@@ -16,7 +16,7 @@ namespace DownloadWebShopData
     {
         private delegate List<Sku> DownloadSkuInfoHandler(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoods> lstWebshopGoods);
         private delegate void DownloadWebInfoHandler(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoodsCatalog> lstWebshopCatalog);
-        private delegate void GetGoodsHandler(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int i);
+        private delegate void GetGoodsHandler(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int iPageNo);
 
         private const int PAGE_COUNT = 5;
 
@@ -158,10 +158,10 @@ namespace DownloadWebShopData
             }
         }
 
-        private void GetGoodsByThread(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int i)
+        private void GetGoodsByThread(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int iPageNo)
         {
             List<WebshopGoods> lstPageGoods = new List<WebshopGoods>();
-            OnsaleGetPageRequest(ref req, iPageSize, i);
+            OnsaleGetPageRequest(ref req, iPageSize, iPageNo);
             response = topClient.Execute<ItemsOnsaleGetResponse>(req, storage.SessionKey);
             if (TaoBaoConverter.XmlError(response.Body, storage) && response.TotalResults > 0L)
             {
