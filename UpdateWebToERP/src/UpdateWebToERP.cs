@@ -72,7 +72,7 @@ namespace UpdateWebToERP
             int threadCount = 5;  //线程数       
             int pagesize = 100;   //每页行数不能超过100
             int nErrCount = 0;
-            IAsyncResult[] countdown = new IAsyncResult[threadCount];
+            IAsyncResult[] results = new IAsyncResult[threadCount];
             try
             {
                 topClient = TaoBaoConverter.GetInstance(storage);//TopClient
@@ -99,8 +99,8 @@ namespace UpdateWebToERP
                     }
                     lstTrades = new List<Trade>(); 
                
-                    GetWebOrderHandler hander = new GetWebOrderHandler(GetTradPageData);
-                    countdown = new IAsyncResult[threadCount];
+                    GetWebOrderHandler handler = new GetWebOrderHandler(GetTradPageData);
+                    results = new IAsyncResult[threadCount];
 
                     nTotalresult = response.TotalResults; //交易信息的数量                   
                     //计算获取交易信息的每页行数（不超过100）
@@ -115,8 +115,8 @@ namespace UpdateWebToERP
                         ncount = (int)Math.Ceiling((float)nTotalresult / (float)pagesize);   //分页数量
                         for (int i = 1; i <= ncount; i++)
                         {                         
-                            countdown[(i - 1) % threadCount] = hander.BeginInvoke(storage, topClient, ref req, ref response, ref ncount, i, pagesize, lstState, ref lstTrades, null, null);
-                            hander.EndInvoke(ref req, ref response, ref ncount, ref lstTrades, countdown[(i - 1) % threadCount]);
+                            results[(i - 1) % threadCount] = handler.BeginInvoke(storage, topClient, ref req, ref response, ref ncount, i, pagesize, lstState, ref lstTrades, null, null);
+                            handler.EndInvoke(ref req, ref response, ref ncount, ref lstTrades, results[(i - 1) % threadCount]);
                         }
                     }
                     catch (Exception ex)
