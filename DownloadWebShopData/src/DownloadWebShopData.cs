@@ -16,7 +16,7 @@ namespace DownloadWebShopData
     {
         private delegate List<Sku> DownloadSkuInfoHandler(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoods> lstWebshopGoods);
         private delegate void DownloadWebInfoHandler(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoodsCatalog> lstWebshopCatalog);
-        private delegate void GetGoodsHandler(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int i);
+        private delegate void GetGoodsHandler(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int iPageNo);
 
         private const int PAGE_COUNT = 5;
 
@@ -32,8 +32,7 @@ namespace DownloadWebShopData
         // 获取网店与仓库的对应关系
         public List<WebshopToStorage> GetWebShopToStorage(int mode)
         {
-            List<WebshopToStorage> lstStorage = TaoBaoDAL.GetWebshopToStorages(mode);
-            return lstStorage;
+            return TaoBaoDAL.GetWebshopToStorages(mode);
         }
 
         //下载产品
@@ -70,7 +69,7 @@ namespace DownloadWebShopData
                 TaoBaoDAL.GetWebshopGoodsCatalog(lstCatalog);
 
                 Log.Write("DownloadWebAttrName 开始从淘宝获取所有的类目属性名,并保存至数据库");
-                int iPageSize = (int)Math.Ceiling((double)((float)lstCatalog.Count / (float)PAGE_COUNT));
+                int iPageSize = (int)Math.Ceiling((float)lstCatalog.Count / PAGE_COUNT);
                 DownloadWebInfoHandler attrNameHandler = new DownloadWebInfoHandler(DownloadWebAttrName);
                 IAsyncResult[] attrNameResults = new IAsyncResult[PAGE_COUNT];
                 for (int page = 1; page <= PAGE_COUNT; page++)
@@ -89,7 +88,7 @@ namespace DownloadWebShopData
                 }
 
                 Log.Write("DownloadSkuInfo 开始从淘宝获取所有的Sku值,并保存至数据库");
-                iPageSize = (int)Math.Ceiling((double)((float)m_lstWebGoods.Count / (float)PAGE_COUNT));
+                iPageSize = (int)Math.Ceiling((float)m_lstWebGoods.Count / PAGE_COUNT);
                 DownloadSkuInfoHandler skuHandler = new DownloadSkuInfoHandler(DownloadSkuInfo);
                 IAsyncResult[] skuResults = new IAsyncResult[PAGE_COUNT];
                 for (int page = 1; page <= PAGE_COUNT; page++)
@@ -159,10 +158,10 @@ namespace DownloadWebShopData
             }
         }
 
-        private void GetGoodsByThread(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int i)
+        private void GetGoodsByThread(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int iPageNo)
         {
             List<WebshopGoods> lstPageGoods = new List<WebshopGoods>();
-            OnsaleGetPageRequest(ref req, iPageSize, i);
+            OnsaleGetPageRequest(ref req, iPageSize, iPageNo);
             response = topClient.Execute<ItemsOnsaleGetResponse>(req, storage.SessionKey);
             if (TaoBaoConverter.XmlError(response.Body, storage) && response.TotalResults > 0L)
             {
@@ -224,7 +223,7 @@ namespace DownloadWebShopData
                     {
                         iTotalResults = int.Parse(totalNodes.Item(n).InnerText);
                     }
-                    iPageSize = (int)Math.Ceiling((double)((float)iTotalResults / (float)PAGE_COUNT));
+                    iPageSize = (int)Math.Ceiling((float)iTotalResults / PAGE_COUNT);
 
                     GetGoodsHandler handler = new GetGoodsHandler(GetGoodsByThread);
                     IAsyncResult[] results = new IAsyncResult[PAGE_COUNT];
