@@ -124,20 +124,20 @@ namespace KingDee.K3Common
             strSql = @"SELECT FSettingValue
                                 FROM IC_SynchSetting
                                     WHERE FSettingName='SynchInterval'";
-            double dRetunValue = 1;
+            double dReturnValue = 1;
             try
             {
                 dt = MidData.ExecuteDt(strSql);
                 if (dt != null && dt.Rows.Count != 0)
                 {
-                    dRetunValue = Convert.ToDouble(dt.Rows[0][0]);
+                    dReturnValue = Convert.ToDouble(dt.Rows[0][0]);
                 }
             }
             catch (Exception ex)
             {
                 Log.Write("GetSynchDataSrvTime 异常：" + ex.Message);
             }
-            return dRetunValue;
+            return dReturnValue;
         }
 
         /// <summary>
@@ -151,20 +151,20 @@ namespace KingDee.K3Common
             strSql = @"SELECT FSettingValue
                                 FROM IC_SynchSetting
                                     WHERE FSettingName='SyncPort'";
-            int sRetunValue = 0;
+            int iReturnValue = 0;
             try
             {
                 dt = MidData.ExecuteDt(strSql);
                 if (dt != null && dt.Rows.Count != 0)
                 {
-                    sRetunValue = int.Parse(dt.Rows[0][0].ToString());
+                    iReturnValue = int.Parse(dt.Rows[0][0].ToString());
                 }
             }
             catch (Exception ex)
             {
                 Log.Write("GetSynchDataSrvPort 异常：" + ex.Message);
             }
-            return sRetunValue;
+            return iReturnValue;
         }
 
         /// <summary>
@@ -715,7 +715,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
         /// <returns></returns>
         private static string TransSkuIDToSkuName(string strFProperties)
         {
-            string strGruop = string.Empty;
+            string strGroup = string.Empty;
             if (string.IsNullOrEmpty(strFProperties))
             {
                 return string.Empty;
@@ -725,9 +725,9 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             {
                 string[] arrProperty = item.Split(':');
                 string strName = GetPropertyName(arrProperty);
-                strGruop += strName + "+";
+                strGroup += strName + "+";
             }
-            return strGruop.Trim().Substring(0, strGruop.Length - 1);
+            return strGroup.Trim().Substring(0, strGroup.Length - 1);
         }
 
         private static string GetPropertyName(string[] arrProperty)
@@ -2853,7 +2853,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             }
             strIDList = strIDList.Substring(0, strIDList.Length - 1);
             DataTable dt = new DataTable();
-            decimal dRetrunValue = 0;
+            decimal dReturnValue = 0;
             try
             {
                 StringBuilder strSql = new StringBuilder();
@@ -2886,14 +2886,14 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                 dt = MidData.ExecuteDt(strSql.ToString());
                 if (dt != null && dt.Rows.Count > 0)
                 {
-                    dRetrunValue = decimal.Parse(dt.Rows[0]["FCount"].ToString());
+                    dReturnValue = decimal.Parse(dt.Rows[0]["FCount"].ToString());
                 }
             }
             catch (Exception ex)
             {
                 Log.Write("GetAvailableStockNumber 异常：" + ex.Message);
             }
-            return dRetrunValue;
+            return dReturnValue;
         }
 
 
