@@ -2439,8 +2439,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     SqlParameter pPara4 = new SqlParameter("@UserID", SqlDbType.Int);
                     pPara4.Direction = ParameterDirection.Input;
                     pPara4.Value = 16394;
-                    SqlParameter[] pPluginCommissionParams = new SqlParameter[4] { pPara1, pPara2, pPara3, pPara4 };
-                    iReturnValue = int.Parse(MidData.RunProc("GetICMaxNum", pPluginCommissionParams).ToString());
+                    SqlParameter[] arrProcParams = new SqlParameter[4] { pPara1, pPara2, pPara3, pPara4 };
+                    iReturnValue = int.Parse(MidData.RunProc("GetICMaxNum", arrProcParams).ToString());
                 }
                 else
                 {
@@ -2477,8 +2477,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     SqlParameter pPara3 = new SqlParameter("@FBillType", SqlDbType.Int);
                     pPara3.Direction = ParameterDirection.Input;
                     pPara3.Value = 1014300;//网上订单
-                    SqlParameter[] pPluginCommissionParams = new SqlParameter[3] { pPara1, pPara2, pPara3 };
-                    strBillNo = MidData.RunProc("p_EC_GetICBillNo", pPluginCommissionParams).ToString();
+                    SqlParameter[] arrProcParams = new SqlParameter[3] { pPara1, pPara2, pPara3 };
+                    strBillNo = MidData.RunProc("p_EC_GetICBillNo", arrProcParams).ToString();
                 }
                 else
                 {
@@ -2601,9 +2601,9 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             bool bCheck = false;
             try
             {
-                SqlParameter[] pluginCommissionParams = GetProcSqlParams(storage.WebshopID, 0, 1,
+                SqlParameter[] arrProcParams = GetProcSqlParams(storage.WebshopID, 0, 1,
                     strERPFieldName, strTID, 1);
-                strValue = MidData.RunProc("GetWebOrderValue", pluginCommissionParams).ToString();
+                strValue = MidData.RunProc("GetWebOrderValue", arrProcParams).ToString();
                 CheckBaseLookup(strERPFieldName, strValue, ref bCheck, ref strReturnValue);
                 if (!bCheck)
                 {
@@ -2631,9 +2631,9 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             bool bCheck = false;
             try
             {
-                SqlParameter[] pluginCommissionParams = GetProcSqlParams(storage.WebshopID, 1, 0,
+                SqlParameter[] arrProcParams = GetProcSqlParams(storage.WebshopID, 1, 0,
                     strERPFieldName, strOID, iEntryid);
-                strValue = MidData.RunProc("GetWebOrderValue", pluginCommissionParams).ToString();
+                strValue = MidData.RunProc("GetWebOrderValue", arrProcParams).ToString();
                 CheckBaseLookup(strERPFieldName, strValue, ref bCheck, ref strReturnValue);
                 if (!bCheck)
                 {
@@ -2662,8 +2662,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
 
             try
             {
-                SqlParameter[] pluginCommissionParams = GetMaterialProcSqlParams(strNumIID, strSKUID, iHasSku, storage.WebshopID);
-                strValue = MidData.RunProc("GetMaterielValue", pluginCommissionParams).ToString();
+                SqlParameter[] arrProcParams = GetMaterialProcSqlParams(strNumIID, strSKUID, iHasSku, storage.WebshopID);
+                strValue = MidData.RunProc("GetMaterielValue", arrProcParams).ToString();
                 ConvertLog(storage, strValue, strFIID, strTitle, 1, ref strReturnValue);                
                 if (strValue.Equals("-2"))
                 {
@@ -2903,9 +2903,9 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             DataTable dt = new DataTable();
             try
             {
-                SqlParameter[] pluginCommissionParams = GetProcSqlParams(storage.Storage, storage.WebshopID,
+                SqlParameter[] arrProcParams = GetProcSqlParams(storage.Storage, storage.WebshopID,
                     strNumIID, strAuxPropID, strSkuID);
-                dt = MidData.RunTableProc("GetInventory", pluginCommissionParams);
+                dt = MidData.RunTableProc("GetInventory", arrProcParams);
             }
             catch (Exception ex)
             {
@@ -3013,8 +3013,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara6 = new SqlParameter("@FIndex", SqlDbType.Int);
             pPara6.Direction = ParameterDirection.Input;
             pPara6.Value = iEntryid;
-            SqlParameter[] pluginCommissionParams = new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
-            return pluginCommissionParams;
+            SqlParameter[] arrProcParams = new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
+            return arrProcParams;
         }
 
         private static SqlParameter[] GetMaterialProcSqlParams(string strNumIID, string strSKUID, int iHasSku, string strWebshopID)
@@ -3025,8 +3025,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara3 = new SqlParameter("@SKUID", strSKUID);
             SqlParameter pPara4 = new SqlParameter("@HASSKU", iHasSku);
             SqlParameter pPara5 = new SqlParameter("@WebshopID", strWebshopID);
-            SqlParameter[] pluginCommissionParams = new SqlParameter[5] { pPara1, pPara2, pPara3, pPara4, pPara5 };
-            return pluginCommissionParams;
+            SqlParameter[] arrProcParams = new SqlParameter[5] { pPara1, pPara2, pPara3, pPara4, pPara5 };
+            return arrProcParams;
         }
 
         private static SqlParameter[] GetProcSqlParams(string strStorage, string strWebshopID,
@@ -3039,8 +3039,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara4 = new SqlParameter("@NumIID", strNumIID);
             SqlParameter pPara5 = new SqlParameter("@AuxPropID", strAuxPropID);
             SqlParameter pPara6 = new SqlParameter("@SKUID", strSkuID);
-            SqlParameter[] pluginCommissionParams = new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
-            return pluginCommissionParams;
+            SqlParameter[] arrProcParams = new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
+            return arrProcParams;
         }
 
         private static string ConvertERPFieldToString(int iTemplateType, string strERPFieldName)
