@@ -975,14 +975,14 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                 if (dtAllAttr != null && dtAllAttr.Rows.Count > 0)
                 {
                     StringBuilder sbAllAttrCode = new StringBuilder();
-                    int AttrCodeCount = dtAllAttr.Rows.Count;
+                    int iAttrCodeCount = dtAllAttr.Rows.Count;
 
-                    for (int i = 0, attrCodeCount = AttrCodeCount; i < attrCodeCount; i++)
+                    for (int i = 0; i < iAttrCodeCount; i++)
                     {
 
                         string strAuxCode = dtAllAttr.Rows[i]["FNumber"].ToString();
                         sbAllAttrCode.Append("'" + EscapeSql(strAuxCode) + "'");
-                        if (i != AttrCodeCount - 1)
+                        if (i != iAttrCodeCount - 1)
                         {
                             sbAllAttrCode.Append(",");
                         }
@@ -1103,13 +1103,13 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     if (dt != null && dt.Rows.Count > 0)
                     {
 
-                        int AttrCodeCount = dt.Rows.Count;
-                        for (int i = 0, attrCodeCount = AttrCodeCount; i < attrCodeCount; i++)
+                        int iAttrCodeCount = dt.Rows.Count;
+                        for (int i = 0; i < iAttrCodeCount; i++)
                         {
 
                             string strSearch = dt.Rows[i]["FSearch"].ToString();
                             sbIDList.Append(strSearch);
-                            if (i != AttrCodeCount - 1)
+                            if (i != iAttrCodeCount - 1)
                             {
                                 sbIDList.Append(",");
                             }
@@ -3013,8 +3013,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara6 = new SqlParameter("@FIndex", SqlDbType.Int);
             pPara6.Direction = ParameterDirection.Input;
             pPara6.Value = iEntryid;
-            SqlParameter[] arrProcParams = new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
-            return arrProcParams;
+            return new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
         }
 
         private static SqlParameter[] GetMaterialProcSqlParams(string strNumIID, string strSKUID, int iHasSku, string strWebshopID)
@@ -3025,8 +3024,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara3 = new SqlParameter("@SKUID", strSKUID);
             SqlParameter pPara4 = new SqlParameter("@HASSKU", iHasSku);
             SqlParameter pPara5 = new SqlParameter("@WebshopID", strWebshopID);
-            SqlParameter[] arrProcParams = new SqlParameter[5] { pPara1, pPara2, pPara3, pPara4, pPara5 };
-            return arrProcParams;
+            return new SqlParameter[5] { pPara1, pPara2, pPara3, pPara4, pPara5 };
         }
 
         private static SqlParameter[] GetProcSqlParams(string strStorage, string strWebshopID,
@@ -3039,8 +3037,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara4 = new SqlParameter("@NumIID", strNumIID);
             SqlParameter pPara5 = new SqlParameter("@AuxPropID", strAuxPropID);
             SqlParameter pPara6 = new SqlParameter("@SKUID", strSkuID);
-            SqlParameter[] arrProcParams = new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
-            return arrProcParams;
+            return new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
         }
 
         private static string ConvertERPFieldToString(int iTemplateType, string strERPFieldName)
