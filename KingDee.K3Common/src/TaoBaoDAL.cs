@@ -1268,7 +1268,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                 //如果是多个，就认为是多辅助属性
                 for (int i = 0; i < arrProp.Length; i++)
                 {
-                    arrTemp = arrProp[i].ToString().Split(':');
+                    arrTemp = arrProp[i].Split(':');
                     strSql = @"SELECT IC_GoodsToMaterielAttr.FAttrType AS FSearch,IC_GoodsToMaterielAttr.FAttrCode AS FAttrCode,
                                  IC_GoodsToMaterielAttr.FAttrName AS FAttrName,IC_WebAttrName.FPropName,IC_WebAttrValue.FName AS FName
                                     FROM IC_GoodsToMaterielAttr INNER JOIN IC_WebAttrName
@@ -1281,7 +1281,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                         + " AND IC_GoodsToMaterielAttr.FMaterielCode='" + EscapeSql(strMaterilCode) + "' AND IC_GoodsToMaterielAttr.FWebshopID='" + EscapeSql(storage.WebshopID) + "'";
                     dt = MidData.ExecuteDt(strSql);
 
-                    sbErrorSKU.Append(GetWebAttrNameAndValue(long.Parse(arrTemp[0].ToString()), long.Parse(arrTemp[1].ToString()), long.Parse(lCID.ToString())));
+                    sbErrorSKU.Append(GetWebAttrNameAndValue(long.Parse(arrTemp[0]), long.Parse(arrTemp[1]), long.Parse(lCID.ToString())));
                     if (dt.Rows.Count == 0)
                     {
                         break;
@@ -1980,7 +1980,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                         {
                             saleEntryOrder =
                                 TaoBaoConverter.ConvertToWebSaleOrderEntry(storage, trade, webOrder, orderID, iEntryBillNo, strOrderBillNo,
-                                ref strConvertSrcOrderEntryID, (iEntryBillNo == trade.orders.Count ? 1 : 0) == 1);
+                                ref strConvertSrcOrderEntryID, iEntryBillNo == trade.orders.Count);
                         }
                         catch (Exception ex)
                         {
