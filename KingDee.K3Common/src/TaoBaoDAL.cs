@@ -170,17 +170,17 @@ namespace KingDee.K3Common
         /// <summary>
         /// 更新同步数据服务的执行间隔
         /// </summary>
-        /// <param name="iInterval"></param>
+        /// <param name="dInterval"></param>
         /// <returns></returns>
-        public static int UpdateSynchDataSrvTime(decimal iInterval)
+        public static int UpdateSynchDataSrvTime(decimal dInterval)
         {
             int iReturnValue = 0;
             string strInsert = string.Empty;
             string strUpdate = string.Empty;
             string strSql = string.Empty;
 
-            strInsert = string.Concat(@"INSERT INTO IC_SynchSetting(FSettingName,FSettingValue,FSynchChanged) VALUES('SynchInterval',", iInterval, ",0)");
-            strUpdate = string.Concat(@"UPDATE IC_SynchSetting SET FSettingValue=", iInterval,
+            strInsert = string.Concat(@"INSERT INTO IC_SynchSetting(FSettingName,FSettingValue,FSynchChanged) VALUES('SynchInterval',", dInterval, ",0)");
+            strUpdate = string.Concat(@"UPDATE IC_SynchSetting SET FSettingValue=", dInterval,
                 @",FSynchChanged=1 WHERE FSettingName='SynchInterval'");
             strSql = @"IF NOT EXISTS(SELECT 1 FROM IC_SynchSetting WHERE FSettingName='SynchInterval') BEGIN {0} END ELSE BEGIN {1} END";
             try
@@ -2791,13 +2791,13 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
         /// <summary>
         /// 更新交易回写状态
         /// </summary>
-        /// <param name="strTID"></param>
-        public static void UpdateNeedWriteBackState(long strTID)
+        /// <param name="lTID"></param>
+        public static void UpdateNeedWriteBackState(long lTID)
         {
             try
             {
                 string strSql = string.Empty;
-                strSql = @"UPDATE IC_Trade SET FNeedWriteBackState=0 WHERE FTID=" + strTID;
+                strSql = @"UPDATE IC_Trade SET FNeedWriteBackState=0 WHERE FTID=" + lTID;
                 MidData.ExecuteSql(strSql);
             }
             catch (Exception ex)
