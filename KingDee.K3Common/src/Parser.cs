@@ -269,7 +269,7 @@ namespace KingDee.K3Common
         /// </summary>
         public double? NullColumnDouble(XElement item)
         {
-            double? iValue = 0.0;
+            double? dValue = 0.0;
             try
             {
                 if (item == null)
@@ -277,21 +277,21 @@ namespace KingDee.K3Common
                     return null;
                 }
                 else {
-                    iValue = double.Parse(item.Value);
+                    dValue = double.Parse(item.Value);
                 }
             }
             catch (Exception)
             {
                 return 0.0;
             }
-            return iValue;
+            return dValue;
         }
         /// <summary>
         /// 将XElement字段转换为long
         /// </summary>
         public long? NullColumnLong(XElement item)
         {
-            long? iValue = 0;
+            long? lValue = 0;
 
             try
             {
@@ -300,14 +300,14 @@ namespace KingDee.K3Common
                     return null;
                 }
                 else {
-                    iValue = long.Parse(item.Value);
+                    lValue = long.Parse(item.Value);
                 }
             }
             catch (Exception)
             {
                 return 0;
             }
-            return iValue;
+            return lValue;
         }
         /// <summary>
         /// 将XElement字段转换为DateTime
@@ -387,7 +387,7 @@ namespace KingDee.K3Common
         /// </summary>
         public double? NullColumnDouble(object obj)
         {
-            double? iValue = 0.0;
+            double? dValue = 0.0;
             try
             {
                 if (obj == null || obj.ToString() == "")
@@ -395,21 +395,21 @@ namespace KingDee.K3Common
                     return 0.0;
                 }
                 else {
-                    iValue = double.Parse(obj.ToString());
+                    dValue = double.Parse(obj.ToString());
                 }
             }
             catch (Exception)
             {
                 return 0.0;
             }
-            return iValue;
+            return dValue;
         }
         /// <summary>
         /// 将object字段转换为long
         /// </summary>
         public long? NullColumnLong(object obj)
         {
-            long? iValue = 0;
+            long? lValue = 0;
             try
             {
                 if (obj == null || obj.ToString() == "")
@@ -417,14 +417,14 @@ namespace KingDee.K3Common
                     return 0;
                 }
                 else {
-                    iValue = long.Parse(obj.ToString());
+                    lValue = long.Parse(obj.ToString());
                 }
             }
             catch (Exception)
             {
                 return 0;
             }
-            return iValue;
+            return lValue;
         }
         /// <summary>
         /// 将object字段转换为DateTime
@@ -467,12 +467,12 @@ namespace KingDee.K3Common
         }
         public string GetBillNo(string strBillNo)
         {
-            StringBuilder strBilNo = new StringBuilder();
+            StringBuilder sbZeros = new StringBuilder();
             for (int i = 0; i <= 8 - strBillNo.Length; i++)
             {
-                strBilNo.Append("0");
+                sbZeros.Append("0");
             }
-            return strBillNo.Insert(2, strBilNo.ToString());
+            return strBillNo.Insert(2, sbZeros.ToString());
         }
 
         /// <summary>
