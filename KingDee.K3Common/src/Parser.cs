@@ -77,7 +77,7 @@ namespace KingDee.K3Common
                     }
                     else
                     {
-                        idic.Add(strName, strValue.ToString());
+                        idic.Add(strName, strValue);
                     }
                 }
                 else if (pi.PropertyType == typeof(bool?) || pi.PropertyType == typeof(bool))
