@@ -489,7 +489,7 @@ namespace KingDee.K3Common
 
         public static void WaitThreadEnd(int iPageCount, System.IAsyncResult[] result)
         {
-            bool flag = false;
+            bool bAllCompleted = false;
             if (mutex == null)
             {
                 mutex = new System.Threading.Mutex(false, "WaitThreadEnd");
@@ -497,7 +497,7 @@ namespace KingDee.K3Common
             mutex.WaitOne();
             do
             {
-                flag = true;
+                bAllCompleted = true;
                 int i = 0;
                 while (i < iPageCount)
                 {
@@ -505,13 +505,13 @@ namespace KingDee.K3Common
                     if (!result[i].IsCompleted)
                     {
                         result[i].AsyncWaitHandle.WaitOne(1000);
-                        flag = false;
+                        bAllCompleted = false;
                     }
 
                     i++;
                 }
             }
-            while (!flag);
+            while (!bAllCompleted);
             mutex.ReleaseMutex();
         }
 
