@@ -583,7 +583,7 @@ namespace KingDee.K3Common
             entry.FOrderID = strBillNo;
             entry.FSiteOrderID = strOID;
             entry.FNumID = webOrder.NumIId.ToString();
-            entry.FSKUID = parser.NullColumnLong((object)webOrder.SkuId) ?? 0;
+            entry.FSKUID = parser.NullColumnLong(webOrder.SkuId) ?? 0;
             entry.FCreatedate = DateTime.Now;
             entry.FStockID = TaoBaoDAL.GetStorageIDByFumber(storage.Storage);
             entry.FUnitID = TaoBaoDAL.GetUnitIDByWeborder(storage.WebshopID, webOrder.NumIId);
