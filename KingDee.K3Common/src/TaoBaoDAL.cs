@@ -124,20 +124,20 @@ namespace KingDee.K3Common
             strSql = @"SELECT FSettingValue
                                 FROM IC_SynchSetting
                                     WHERE FSettingName='SynchInterval'";
-            double dRetunValue = 1;
+            double dReturnValue = 1;
             try
             {
                 dt = MidData.ExecuteDt(strSql);
                 if (dt != null && dt.Rows.Count != 0)
                 {
-                    dRetunValue = Convert.ToDouble(dt.Rows[0][0]);
+                    dReturnValue = Convert.ToDouble(dt.Rows[0][0]);
                 }
             }
             catch (Exception ex)
             {
                 Log.Write("GetSynchDataSrvTime 异常：" + ex.Message);
             }
-            return dRetunValue;
+            return dReturnValue;
         }
 
         /// <summary>
@@ -151,36 +151,36 @@ namespace KingDee.K3Common
             strSql = @"SELECT FSettingValue
                                 FROM IC_SynchSetting
                                     WHERE FSettingName='SyncPort'";
-            int sRetunValue = 0;
+            int iReturnValue = 0;
             try
             {
                 dt = MidData.ExecuteDt(strSql);
                 if (dt != null && dt.Rows.Count != 0)
                 {
-                    sRetunValue = int.Parse(dt.Rows[0][0].ToString());
+                    iReturnValue = int.Parse(dt.Rows[0][0].ToString());
                 }
             }
             catch (Exception ex)
             {
                 Log.Write("GetSynchDataSrvPort 异常：" + ex.Message);
             }
-            return sRetunValue;
+            return iReturnValue;
         }
 
         /// <summary>
         /// 更新同步数据服务的执行间隔
         /// </summary>
-        /// <param name="iInterval"></param>
+        /// <param name="dInterval"></param>
         /// <returns></returns>
-        public static int UpdateSynchDataSrvTime(decimal iInterval)
+        public static int UpdateSynchDataSrvTime(decimal dInterval)
         {
             int iReturnValue = 0;
             string strInsert = string.Empty;
             string strUpdate = string.Empty;
             string strSql = string.Empty;
 
-            strInsert = string.Concat(@"INSERT INTO IC_SynchSetting(FSettingName,FSettingValue,FSynchChanged) VALUES('SynchInterval',", iInterval, ",0)");
-            strUpdate = string.Concat(@"UPDATE IC_SynchSetting SET FSettingValue=", iInterval,
+            strInsert = string.Concat(@"INSERT INTO IC_SynchSetting(FSettingName,FSettingValue,FSynchChanged) VALUES('SynchInterval',", dInterval, ",0)");
+            strUpdate = string.Concat(@"UPDATE IC_SynchSetting SET FSettingValue=", dInterval,
                 @",FSynchChanged=1 WHERE FSettingName='SynchInterval'");
             strSql = @"IF NOT EXISTS(SELECT 1 FROM IC_SynchSetting WHERE FSettingName='SynchInterval') BEGIN {0} END ELSE BEGIN {1} END";
             try
@@ -715,7 +715,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
         /// <returns></returns>
         private static string TransSkuIDToSkuName(string strFProperties)
         {
-            string strGruop = string.Empty;
+            string strGroup = string.Empty;
             if (string.IsNullOrEmpty(strFProperties))
             {
                 return string.Empty;
@@ -725,9 +725,9 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             {
                 string[] arrProperty = item.Split(':');
                 string strName = GetPropertyName(arrProperty);
-                strGruop += strName + "+";
+                strGroup += strName + "+";
             }
-            return strGruop.Trim().Substring(0, strGruop.Length - 1);
+            return strGroup.Trim().Substring(0, strGroup.Length - 1);
         }
 
         private static string GetPropertyName(string[] arrProperty)
@@ -975,14 +975,14 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                 if (dtAllAttr != null && dtAllAttr.Rows.Count > 0)
                 {
                     StringBuilder sbAllAttrCode = new StringBuilder();
-                    int AttrCodeCount = dtAllAttr.Rows.Count;
+                    int iAttrCodeCount = dtAllAttr.Rows.Count;
 
-                    for (int i = 0, attrCodeCount = AttrCodeCount; i < attrCodeCount; i++)
+                    for (int i = 0; i < iAttrCodeCount; i++)
                     {
 
                         string strAuxCode = dtAllAttr.Rows[i]["FNumber"].ToString();
                         sbAllAttrCode.Append("'" + EscapeSql(strAuxCode) + "'");
-                        if (i != AttrCodeCount - 1)
+                        if (i != iAttrCodeCount - 1)
                         {
                             sbAllAttrCode.Append(",");
                         }
@@ -1103,13 +1103,13 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     if (dt != null && dt.Rows.Count > 0)
                     {
 
-                        int AttrCodeCount = dt.Rows.Count;
-                        for (int i = 0, attrCodeCount = AttrCodeCount; i < attrCodeCount; i++)
+                        int iAttrCodeCount = dt.Rows.Count;
+                        for (int i = 0; i < iAttrCodeCount; i++)
                         {
 
                             string strSearch = dt.Rows[i]["FSearch"].ToString();
                             sbIDList.Append(strSearch);
-                            if (i != AttrCodeCount - 1)
+                            if (i != iAttrCodeCount - 1)
                             {
                                 sbIDList.Append(",");
                             }
@@ -1268,7 +1268,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                 //如果是多个，就认为是多辅助属性
                 for (int i = 0; i < arrProp.Length; i++)
                 {
-                    arrTemp = arrProp[i].ToString().Split(':');
+                    arrTemp = arrProp[i].Split(':');
                     strSql = @"SELECT IC_GoodsToMaterielAttr.FAttrType AS FSearch,IC_GoodsToMaterielAttr.FAttrCode AS FAttrCode,
                                  IC_GoodsToMaterielAttr.FAttrName AS FAttrName,IC_WebAttrName.FPropName,IC_WebAttrValue.FName AS FName
                                     FROM IC_GoodsToMaterielAttr INNER JOIN IC_WebAttrName
@@ -1281,7 +1281,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                         + " AND IC_GoodsToMaterielAttr.FMaterielCode='" + EscapeSql(strMaterilCode) + "' AND IC_GoodsToMaterielAttr.FWebshopID='" + EscapeSql(storage.WebshopID) + "'";
                     dt = MidData.ExecuteDt(strSql);
 
-                    sbErrorSKU.Append(GetWebAttrNameAndValue(long.Parse(arrTemp[0].ToString()), long.Parse(arrTemp[1].ToString()), long.Parse(lCID.ToString())));
+                    sbErrorSKU.Append(GetWebAttrNameAndValue(long.Parse(arrTemp[0]), long.Parse(arrTemp[1]), long.Parse(lCID.ToString())));
                     if (dt.Rows.Count == 0)
                     {
                         break;
@@ -1980,7 +1980,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                         {
                             saleEntryOrder =
                                 TaoBaoConverter.ConvertToWebSaleOrderEntry(storage, trade, webOrder, orderID, iEntryBillNo, strOrderBillNo,
-                                ref strConvertSrcOrderEntryID, (iEntryBillNo == trade.orders.Count ? 1 : 0) == 1);
+                                ref strConvertSrcOrderEntryID, iEntryBillNo == trade.orders.Count);
                         }
                         catch (Exception ex)
                         {
@@ -2439,8 +2439,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     SqlParameter pPara4 = new SqlParameter("@UserID", SqlDbType.Int);
                     pPara4.Direction = ParameterDirection.Input;
                     pPara4.Value = 16394;
-                    SqlParameter[] pPluginCommissionParams = new SqlParameter[4] { pPara1, pPara2, pPara3, pPara4 };
-                    iReturnValue = int.Parse(MidData.RunProc("GetICMaxNum", pPluginCommissionParams).ToString());
+                    SqlParameter[] arrProcParams = new SqlParameter[4] { pPara1, pPara2, pPara3, pPara4 };
+                    iReturnValue = int.Parse(MidData.RunProc("GetICMaxNum", arrProcParams).ToString());
                 }
                 else
                 {
@@ -2477,8 +2477,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                     SqlParameter pPara3 = new SqlParameter("@FBillType", SqlDbType.Int);
                     pPara3.Direction = ParameterDirection.Input;
                     pPara3.Value = 1014300;//网上订单
-                    SqlParameter[] pPluginCommissionParams = new SqlParameter[3] { pPara1, pPara2, pPara3 };
-                    strBillNo = MidData.RunProc("p_EC_GetICBillNo", pPluginCommissionParams).ToString();
+                    SqlParameter[] arrProcParams = new SqlParameter[3] { pPara1, pPara2, pPara3 };
+                    strBillNo = MidData.RunProc("p_EC_GetICBillNo", arrProcParams).ToString();
                 }
                 else
                 {
@@ -2601,9 +2601,9 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             bool bCheck = false;
             try
             {
-                SqlParameter[] pluginCommissionParams = GetProcSqlParams(storage.WebshopID, 0, 1,
+                SqlParameter[] arrProcParams = GetProcSqlParams(storage.WebshopID, 0, 1,
                     strERPFieldName, strTID, 1);
-                strValue = MidData.RunProc("GetWebOrderValue", pluginCommissionParams).ToString();
+                strValue = MidData.RunProc("GetWebOrderValue", arrProcParams).ToString();
                 CheckBaseLookup(strERPFieldName, strValue, ref bCheck, ref strReturnValue);
                 if (!bCheck)
                 {
@@ -2631,9 +2631,9 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             bool bCheck = false;
             try
             {
-                SqlParameter[] pluginCommissionParams = GetProcSqlParams(storage.WebshopID, 1, 0,
+                SqlParameter[] arrProcParams = GetProcSqlParams(storage.WebshopID, 1, 0,
                     strERPFieldName, strOID, iEntryid);
-                strValue = MidData.RunProc("GetWebOrderValue", pluginCommissionParams).ToString();
+                strValue = MidData.RunProc("GetWebOrderValue", arrProcParams).ToString();
                 CheckBaseLookup(strERPFieldName, strValue, ref bCheck, ref strReturnValue);
                 if (!bCheck)
                 {
@@ -2662,8 +2662,8 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
 
             try
             {
-                SqlParameter[] pluginCommissionParams = GetMaterialProcSqlParams(strNumIID, strSKUID, iHasSku, storage.WebshopID);
-                strValue = MidData.RunProc("GetMaterielValue", pluginCommissionParams).ToString();
+                SqlParameter[] arrProcParams = GetMaterialProcSqlParams(strNumIID, strSKUID, iHasSku, storage.WebshopID);
+                strValue = MidData.RunProc("GetMaterielValue", arrProcParams).ToString();
                 ConvertLog(storage, strValue, strFIID, strTitle, 1, ref strReturnValue);                
                 if (strValue.Equals("-2"))
                 {
@@ -2791,13 +2791,13 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
         /// <summary>
         /// 更新交易回写状态
         /// </summary>
-        /// <param name="strTID"></param>
-        public static void UpdateNeedWriteBackState(long strTID)
+        /// <param name="lTID"></param>
+        public static void UpdateNeedWriteBackState(long lTID)
         {
             try
             {
                 string strSql = string.Empty;
-                strSql = @"UPDATE IC_Trade SET FNeedWriteBackState=0 WHERE FTID=" + strTID;
+                strSql = @"UPDATE IC_Trade SET FNeedWriteBackState=0 WHERE FTID=" + lTID;
                 MidData.ExecuteSql(strSql);
             }
             catch (Exception ex)
@@ -2853,7 +2853,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             }
             strIDList = strIDList.Substring(0, strIDList.Length - 1);
             DataTable dt = new DataTable();
-            decimal dRetrunValue = 0;
+            decimal dReturnValue = 0;
             try
             {
                 StringBuilder strSql = new StringBuilder();
@@ -2886,14 +2886,14 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
                 dt = MidData.ExecuteDt(strSql.ToString());
                 if (dt != null && dt.Rows.Count > 0)
                 {
-                    dRetrunValue = decimal.Parse(dt.Rows[0]["FCount"].ToString());
+                    dReturnValue = decimal.Parse(dt.Rows[0]["FCount"].ToString());
                 }
             }
             catch (Exception ex)
             {
                 Log.Write("GetAvailableStockNumber 异常：" + ex.Message);
             }
-            return dRetrunValue;
+            return dReturnValue;
         }
 
 
@@ -2903,9 +2903,9 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             DataTable dt = new DataTable();
             try
             {
-                SqlParameter[] pluginCommissionParams = GetProcSqlParams(storage.Storage, storage.WebshopID,
+                SqlParameter[] arrProcParams = GetProcSqlParams(storage.Storage, storage.WebshopID,
                     strNumIID, strAuxPropID, strSkuID);
-                dt = MidData.RunTableProc("GetInventory", pluginCommissionParams);
+                dt = MidData.RunTableProc("GetInventory", arrProcParams);
             }
             catch (Exception ex)
             {
@@ -3013,8 +3013,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara6 = new SqlParameter("@FIndex", SqlDbType.Int);
             pPara6.Direction = ParameterDirection.Input;
             pPara6.Value = iEntryid;
-            SqlParameter[] pluginCommissionParams = new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
-            return pluginCommissionParams;
+            return new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
         }
 
         private static SqlParameter[] GetMaterialProcSqlParams(string strNumIID, string strSKUID, int iHasSku, string strWebshopID)
@@ -3025,8 +3024,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara3 = new SqlParameter("@SKUID", strSKUID);
             SqlParameter pPara4 = new SqlParameter("@HASSKU", iHasSku);
             SqlParameter pPara5 = new SqlParameter("@WebshopID", strWebshopID);
-            SqlParameter[] pluginCommissionParams = new SqlParameter[5] { pPara1, pPara2, pPara3, pPara4, pPara5 };
-            return pluginCommissionParams;
+            return new SqlParameter[5] { pPara1, pPara2, pPara3, pPara4, pPara5 };
         }
 
         private static SqlParameter[] GetProcSqlParams(string strStorage, string strWebshopID,
@@ -3039,8 +3037,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
             SqlParameter pPara4 = new SqlParameter("@NumIID", strNumIID);
             SqlParameter pPara5 = new SqlParameter("@AuxPropID", strAuxPropID);
             SqlParameter pPara6 = new SqlParameter("@SKUID", strSkuID);
-            SqlParameter[] pluginCommissionParams = new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
-            return pluginCommissionParams;
+            return new SqlParameter[6] { pPara1, pPara2, pPara3, pPara4, pPara5, pPara6 };
         }
 
         private static string ConvertERPFieldToString(int iTemplateType, string strERPFieldName)
