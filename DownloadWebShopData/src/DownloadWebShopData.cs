@@ -14,8 +14,8 @@ namespace DownloadWebShopData
 {
     public class DownloadWebShopData : IDownloadWebShopData
     {
-        private delegate List<Sku> DownloadSkuInfoHandler(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoods> lstWebshopGoods);
-        private delegate void DownloadWebInfoHandler(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoodsCatalog> lstWebshopCatalog);
+        private delegate List<Sku> DownloadSkuInfoHandler(int iPageNo, int iPageSize, WebshopToStorage storage, List<WebshopGoods> lstWebshopGoods);
+        private delegate void DownloadWebInfoHandler(int iPageNo, int iPageSize, WebshopToStorage storage, List<WebshopGoodsCatalog> lstWebshopCatalog);
         private delegate void GetGoodsHandler(WebshopToStorage storage, string sessionKey, ITopClient topClient, ref ItemsOnsaleGetRequest req, ref ItemsOnsaleGetResponse response, int iPageSize, ref List<WebshopGoods> lstWebshopGoods, int iPageNo);
 
         private const int PAGE_COUNT = 5;
@@ -269,13 +269,13 @@ namespace DownloadWebShopData
         }
 
         //下载SKU
-        public List<Sku> DownloadSkuInfo(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoods> lstWebshopGoods)
+        public List<Sku> DownloadSkuInfo(int iPageNo, int iPageSize, WebshopToStorage storage, List<WebshopGoods> lstWebshopGoods)
         {
             List<Sku> lstSku = new List<Sku>();
             if (lstWebshopGoods != null && lstWebshopGoods.Count > 0)
             {
-                int iEnd = Math.Min(iPageCount * iPageSize, lstWebshopGoods.Count);
-                for (int index = (iPageCount - 1) * iPageSize; index < iEnd; index++)
+                int iEnd = Math.Min(iPageNo * iPageSize, lstWebshopGoods.Count);
+                for (int index = (iPageNo - 1) * iPageSize; index < iEnd; index++)
                 {
                     DownloadSkuInfo(storage, lstWebshopGoods[index].Numiid, ref lstSku);
                 }
@@ -440,14 +440,14 @@ namespace DownloadWebShopData
         }
 
         //下载属性名
-        public void DownloadWebAttrName(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoodsCatalog> lstWebshopCatalog)
+        public void DownloadWebAttrName(int iPageNo, int iPageSize, WebshopToStorage storage, List<WebshopGoodsCatalog> lstWebshopCatalog)
         {
             try
             {
                 if (lstWebshopCatalog != null && lstWebshopCatalog.Count > 0 && TaoBaoDAL.IsUnUsedWebshop(storage))
                 {
-                    int iEnd = Math.Min(iPageCount * iPageSize, lstWebshopCatalog.Count);
-                    for (int index = (iPageCount - 1) * iPageSize; index < iEnd; index++)
+                    int iEnd = Math.Min(iPageNo * iPageSize, lstWebshopCatalog.Count);
+                    for (int index = (iPageNo - 1) * iPageSize; index < iEnd; index++)
                     {
                         DownloadWebAttrName(storage, lstWebshopCatalog[index].Cid);
                     }
@@ -521,14 +521,14 @@ namespace DownloadWebShopData
         }
 
         //下载属性值
-        public void DownloadWebAttrValue(int iPageCount, int iPageSize, WebshopToStorage storage, List<WebshopGoodsCatalog> lstWebshopCat)
+        public void DownloadWebAttrValue(int iPageNo, int iPageSize, WebshopToStorage storage, List<WebshopGoodsCatalog> lstWebshopCat)
         {
             try
             {
                 if (lstWebshopCat != null && lstWebshopCat.Count > 0 && TaoBaoDAL.IsUnUsedWebshop(storage))
                 {
-                    int iEnd = Math.Min(iPageCount * iPageSize, lstWebshopCat.Count);
-                    for (int index = (iPageCount - 1) * iPageSize; index < iEnd; index++)
+                    int iEnd = Math.Min(iPageNo * iPageSize, lstWebshopCat.Count);
+                    for (int index = (iPageNo - 1) * iPageSize; index < iEnd; index++)
                     {
                         List<long> lstPid = GetPIDFromTable(lstWebshopCat[index].Cid);
                         foreach (long pid in lstPid)

@@ -1754,7 +1754,7 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
         /// </summary>
         /// <param name="lstTrades">交易对象队列</param>
         public static void UpdateTradeAndOrdersToERP(WebshopToStorage storage,
-            List<Trade> lstTrades, ref List<Trade> lstConvertTrades, int iPageCount, int iPageSize)
+            List<Trade> lstTrades, ref List<Trade> lstConvertTrades, int iPageNo, int iPageSize)
         {
             try
             {
@@ -1912,10 +1912,10 @@ VALUES(@productid,@outerid,@tsc,@name,@createdtime,@modifiedtime,@cid,@catname,@
         /// </summary>
         /// <param name="lstTrades"></param>
 
-        public static void ConvertTradeToWeb2ERP(WebshopToStorage storage, List<Trade> lstTrades, int iPageCount, int iPageSize)
+        public static void ConvertTradeToWeb2ERP(WebshopToStorage storage, List<Trade> lstTrades, int iPageNo, int iPageSize)
         {
 
-            Log.Write("ConvertTradeToWeb2ERP  开始分页获取订单数据 页码：" + iPageCount + " 数量:" + iPageSize);
+            Log.Write("ConvertTradeToWeb2ERP  开始分页获取订单数据 页码：" + iPageNo + " 数量:" + iPageSize);
             try
             {
                 int iResult = 0;

@@ -27,7 +27,7 @@ namespace UpdateWebToERP
                 Log.Write("GetWeborderFieldToERP:" + ex);
             }
         }
-        private delegate void GetWebOrderHandler(WebshopToStorage storage, ITopClient topClient, ref TradesSoldGetRequest req, ref TradesSoldGetResponse response, ref int ncount, int iPageCount, int iPageSize, List<string> lstState, ref List<Trade> lstTrades);
+        private delegate void GetWebOrderHandler(WebshopToStorage storage, ITopClient topClient, ref TradesSoldGetRequest req, ref TradesSoldGetResponse response, ref int ncount, int iPageNo, int iPageSize, List<string> lstState, ref List<Trade> lstTrades);
         /// <summary>
         /// 交易信息分页请求
         /// </summary>
@@ -144,15 +144,15 @@ namespace UpdateWebToERP
         /// <param name="req"></param>
         /// <param name="response"></param>
         /// <param name="ncount"></param>
-        /// <param name="iPageCount"></param>
+        /// <param name="iPageNo"></param>
         /// <param name="iPageSize"></param>
         /// <param name="lstState"></param>
         /// <param name="lstTrades"></param>
-        private void GetTradPageData(WebshopToStorage storage, ITopClient topClient, ref TradesSoldGetRequest req, ref TradesSoldGetResponse response, ref int ncount, int iPageCount, int iPageSize, List<string> lstState, ref List<Trade> lstTrades)
+        private void GetTradPageData(WebshopToStorage storage, ITopClient topClient, ref TradesSoldGetRequest req, ref TradesSoldGetResponse response, ref int ncount, int iPageNo, int iPageSize, List<string> lstState, ref List<Trade> lstTrades)
         {
 
             int nErrCount = 0;                        
-            Log.Write("GetTradPageData " + " 开始分页获取订单数据 页码：" + iPageCount + " 数量:" + iPageSize);
+            Log.Write("GetTradPageData " + " 开始分页获取订单数据 页码：" + iPageNo + " 数量:" + iPageSize);
             foreach (var state in lstState)
             {               
                     while (true)
@@ -160,7 +160,7 @@ namespace UpdateWebToERP
                         try
                         {
                             //请求淘宝订单信息
-                            TradesSoldGetPageRequest(ref req, iPageSize, iPageCount, state);
+                            TradesSoldGetPageRequest(ref req, iPageSize, iPageNo, state);
                             response = topClient.Execute(req, storage.SessionKey);
 
                             List<Trade> lstTradeState = new List<Trade>();  
@@ -202,8 +202,8 @@ namespace UpdateWebToERP
                                     if (lstTradeState.Count > 0)
                                     {
                                         //根据交易状态 对数据 订单更新到本地数据库
-                                        TaoBaoDAL.UpdateTradeAndOrdersToERP(storage, lstTradeState, ref lstSynTrades, iPageCount, iPageSize);
-                                        TaoBaoDAL.ConvertTradeToWeb2ERP(storage, lstSynTrades, iPageCount, iPageSize);
+                                        TaoBaoDAL.UpdateTradeAndOrdersToERP(storage, lstTradeState, ref lstSynTrades, iPageNo, iPageSize);
+                                        TaoBaoDAL.ConvertTradeToWeb2ERP(storage, lstSynTrades, iPageNo, iPageSize);
                                     }
                                
                             }
@@ -215,7 +215,7 @@ namespace UpdateWebToERP
                             nErrCount++;
                             Log.Write("GetTradPageData 分页订单获取失败！" + ex.Message + " 失败次数：" + nErrCount);
                             Thread.Sleep(3000);
-                            if (iPageCount == ncount || nErrCount >= 100)
+                            if (iPageNo == ncount || nErrCount >= 100)
                             {
                                 //如果是最后一个分页依然请求失败！
                                 Log.Write("GetTradPageData 订单获取失败！" + ex.Message);
