@@ -136,14 +136,14 @@ namespace ZenreNor
         }
         #endregion timerUpdateDataFromOrder100 定时器
 
-        #region timerRefushControl 定时器
+        #region timerRefreshControl 定时器
         /// <summary>
         /// Heartbeat tick, every five minutes after FormMain_Load; unlike the other entry points it
         /// does not take mLockMe, although it may start a sync itself.
         /// </summary>
-        private void timerRefushControl_Tick(object sender, EventArgs e)
+        private void timerRefreshControl_Tick(object sender, EventArgs e)
         {
-            DoUpdateRefushControl();
+            DoUpdateRefreshControl();
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace ZenreNor
         /// owner stopped refreshing. isDoFormLoad suppresses the forced sync, because the load
         /// handler runs a sync straight afterwards anyway.
         /// </summary>
-        private void DoUpdateRefushControl(bool isDoFormLoad = false)
+        private void DoUpdateRefreshControl(bool isDoFormLoad = false)
         {
             // Set only when a stale flag was freed below.
             bool isForceDoUpdateDataFromOrder100 = false;
@@ -185,16 +185,16 @@ namespace ZenreNor
             { }
             else if (NowRunUpdateDataFlag == "1" || NowRunUpdateDataFlag == "2")
             {
-                string NowRefushControlDateTime = objDbContextService.GetSystemProfileValue("base", "NowRefushControlDateTime");
+                string NowRefreshControlDateTime = objDbContextService.GetSystemProfileValue("base", "NowRefushControlDateTime");
                 string NowRunUpdateDataIP = objDbContextService.GetSystemProfileValue("base", "NowRunUpdateDataIP");
                 // With no stored heartbeat time the flag cannot be judged stale and stays as it
                 // is.
-                if (!string.IsNullOrEmpty(NowRefushControlDateTime))
+                if (!string.IsNullOrEmpty(NowRefreshControlDateTime))
                 {
-                    DateTime dtNowRefushControlDateTime = DateTime.Parse(NowRefushControlDateTime);
+                    DateTime dtNowRefreshControlDateTime = DateTime.Parse(NowRefreshControlDateTime);
                     // With the five-minute interval set in FormMain_Load, three periods are 900000
                     // ms, so the limit is 15 minutes before now.
-                    if (dtNowRefushControlDateTime < DateTime.Now.AddMilliseconds(-3 * timerRefushControl.Interval)) // 至少3个刷新周期没有发生“刷新”动作，可以认为对面的App.exe已经“意外关闭”了
+                    if (dtNowRefreshControlDateTime < DateTime.Now.AddMilliseconds(-3 * timerRefreshControl.Interval)) // 至少3个刷新周期没有发生“刷新”动作，可以认为对面的App.exe已经“意外关闭”了
                     {
                         // A run held by this same IP is freed after the 15-minute limit; a run
                         // held by another IP is freed only after a full hour without a heartbeat.
@@ -207,7 +207,7 @@ namespace ZenreNor
                         } 
                         else
                         {
-                            if (dtNowRefushControlDateTime < DateTime.Now.AddHours(-1d)) // 至少1小时没有发生“刷新”动作，可以认为对面的App.exe已经“意外关闭”了
+                            if (dtNowRefreshControlDateTime < DateTime.Now.AddHours(-1d)) // 至少1小时没有发生“刷新”动作，可以认为对面的App.exe已经“意外关闭”了
                             {
                                 objDbContextService.InsertOrUpdateSystemProfileValue("base", "NowRunUpdateDataFlag", "0", "");
                                 isForceDoUpdateDataFromOrder100 = true;
@@ -238,7 +238,7 @@ namespace ZenreNor
                 DoUpdateDataFromOrder100();
             }
         }
-        #endregion timerRefushControl 定时器
+        #endregion timerRefreshControl 定时器
 
         #region GARDANIX 09、管易系列软件 - 订单100程序数据，生成KIC和管易的一种主要业务逻辑视图 TNNetShopFromOrder100
         /// <summary>
@@ -498,18 +498,18 @@ namespace ZenreNor
 
             try
             {
-                #region timerRefushControl 定时器
+                #region timerRefreshControl 定时器
                 // Replaces the designer's 1000 ms.
-                timerRefushControl.Interval = 300000; // 毫秒 = 5 分钟
-                timerRefushControl.Enabled = true;
+                timerRefreshControl.Interval = 300000; // 毫秒 = 5 分钟
+                timerRefreshControl.Enabled = true;
 
                 lock (mLockMe)
                 {
                     // Passing true records the heartbeat and frees stale flags without forcing a
                     // sync, because the sync below follows immediately.
-                    DoUpdateRefushControl(true);
+                    DoUpdateRefreshControl(true);
                 }
-                #endregion timerRefushControl 定时器
+                #endregion timerRefreshControl 定时器
 
                 #region timerUpdateDataFromOrder100 定时器
                 {
@@ -560,7 +560,7 @@ namespace ZenreNor
             this.TestPropsString = new System.Windows.Forms.Button();
             this.openNetShop = new System.Windows.Forms.Button();
             this.timerUpdateDataFromOrder100 = new System.Windows.Forms.Timer(this.components);
-            this.timerRefushControl = new System.Windows.Forms.Timer(this.components);
+            this.timerRefreshControl = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // progressBar1
@@ -595,10 +595,10 @@ namespace ZenreNor
             this.timerUpdateDataFromOrder100.Interval = 1000;
             this.timerUpdateDataFromOrder100.Tick += new System.EventHandler(this.timerUpdateDataFromOrder100_Tick);
             // 
-            // timerRefushControl
+            // timerRefreshControl
             // 
-            this.timerRefushControl.Interval = 1000;
-            this.timerRefushControl.Tick += new System.EventHandler(this.timerRefushControl_Tick);
+            this.timerRefreshControl.Interval = 1000;
+            this.timerRefreshControl.Tick += new System.EventHandler(this.timerRefreshControl_Tick);
             // 
             // FormMain
             // 
@@ -636,7 +636,7 @@ namespace ZenreNor
         
         private Button openNetShop;
         private Timer timerUpdateDataFromOrder100;
-        private Timer timerRefushControl;
+        private Timer timerRefreshControl;
         #endregion
     }
 }
