@@ -540,7 +540,7 @@ namespace ZenreNor
             this.Visible = false;
         }
 
-        #region Desginer generated
+        #region Designer generated
         /// <summary>
         /// The components container owns both timers, so they are disposed together with the form.
         /// </summary>
