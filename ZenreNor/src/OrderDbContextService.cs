@@ -1620,7 +1620,7 @@ namespace ZenreNor
                     {
                         curPaimaiInfo = new Kingdee.Order100.SDK.Model.PaimaiInfo();
                     }
-                    Model.Item curItem = orderDbContext.Items.Where(item1 => item1.NumIid == numIID && item1.NetShop.fid == netShopFID).FirstOrDefault();
+                    Model.Item curItem = orderDbContext.Items.Where(entity => entity.NumIid == numIID && entity.NetShop.fid == netShopFID).FirstOrDefault();
                     if (curItem == null)
                     {
                         orderDbContext.Items.Add(new Model.Item
@@ -1694,18 +1694,18 @@ namespace ZenreNor
                             WapDetailUrl = item.WapDetailUrl,
                             WithHoldQuantity = item.WithHoldQuantity,
                             WwStatus = item.WwStatus,
-                            DeliveryTime = orderDbContext.DeliveryTimes.Where(item1 => item1.DeliveryTime_ == curDeliveryTime.DeliveryTime_).FirstOrDefault(),
-                            DescModuleInfo = orderDbContext.DescModuleInfos.Where(item1 => item1.AnchorModuleIds == curDescModuleInfo.AnchorModuleIds).FirstOrDefault(),
-                            FoodSecurity = orderDbContext.FoodSecuritys.Where(item1 => item1.PrdLicenseNo == curFoodSecurity.PrdLicenseNo).FirstOrDefault(),
-                            LocalityLife = orderDbContext.LocalityLifes.Where(item1 => item1.ChooseLogis == curLocalityLife.ChooseLogis).FirstOrDefault(),
-                            Location = orderDbContext.Locations.Where(item1 => curLocation.Address == item1.Address
-                                                       && curLocation.City == item1.City
-                                                       && curLocation.Country == item1.Country
-                                                       && curLocation.District == item1.District
-                                                       && curLocation.State == item1.State
-                                                       && curLocation.Zip == item1.Zip).FirstOrDefault(),
-                            PaimaiInfo = orderDbContext.PaimaiInfos.Where(item1 => item1.Deposit == curPaimaiInfo.Deposit).FirstOrDefault(),
-                            NetShop = orderDbContext.NetShops.Where(item1 => item1.fid == netShopFID).FirstOrDefault(),
+                            DeliveryTime = orderDbContext.DeliveryTimes.Where(entity => entity.DeliveryTime_ == curDeliveryTime.DeliveryTime_).FirstOrDefault(),
+                            DescModuleInfo = orderDbContext.DescModuleInfos.Where(entity => entity.AnchorModuleIds == curDescModuleInfo.AnchorModuleIds).FirstOrDefault(),
+                            FoodSecurity = orderDbContext.FoodSecuritys.Where(entity => entity.PrdLicenseNo == curFoodSecurity.PrdLicenseNo).FirstOrDefault(),
+                            LocalityLife = orderDbContext.LocalityLifes.Where(entity => entity.ChooseLogis == curLocalityLife.ChooseLogis).FirstOrDefault(),
+                            Location = orderDbContext.Locations.Where(entity => curLocation.Address == entity.Address
+                                                       && curLocation.City == entity.City
+                                                       && curLocation.Country == entity.Country
+                                                       && curLocation.District == entity.District
+                                                       && curLocation.State == entity.State
+                                                       && curLocation.Zip == entity.Zip).FirstOrDefault(),
+                            PaimaiInfo = orderDbContext.PaimaiInfos.Where(entity => entity.Deposit == curPaimaiInfo.Deposit).FirstOrDefault(),
+                            NetShop = orderDbContext.NetShops.Where(entity => entity.fid == netShopFID).FirstOrDefault(),
                             HandlerStatus = 1,
                             CreatedDateTime = System.DateTime.Now,
                             ModifiedDateTime = System.DateTime.Now
@@ -1785,18 +1785,18 @@ namespace ZenreNor
                             curItem.WapDetailUrl = item.WapDetailUrl;
                             curItem.WithHoldQuantity = item.WithHoldQuantity;
                             curItem.WwStatus = item.WwStatus;
-                            curItem.DeliveryTime = orderDbContext.DeliveryTimes.Where(item1 => item1.DeliveryTime_ == curDeliveryTime.DeliveryTime_).FirstOrDefault();
-                            curItem.DescModuleInfo = orderDbContext.DescModuleInfos.Where(item1 => item1.AnchorModuleIds == curDescModuleInfo.AnchorModuleIds).FirstOrDefault();
-                            curItem.FoodSecurity = orderDbContext.FoodSecuritys.Where(item1 => item1.PrdLicenseNo == curFoodSecurity.PrdLicenseNo).FirstOrDefault();
-                            curItem.LocalityLife = orderDbContext.LocalityLifes.Where(item1 => item1.ChooseLogis == curLocalityLife.ChooseLogis).FirstOrDefault();
-                            curItem.Location = orderDbContext.Locations.Where(item1 => curLocation.Address == item1.Address
-                                                       && curLocation.City == item1.City
-                                                       && curLocation.Country == item1.Country
-                                                       && curLocation.District == item1.District
-                                                       && curLocation.State == item1.State
-                                                       && curLocation.Zip == item1.Zip).FirstOrDefault();
-                            curItem.PaimaiInfo = orderDbContext.PaimaiInfos.Where(item1 => item1.Deposit == curPaimaiInfo.Deposit).FirstOrDefault();
-                            curItem.NetShop = orderDbContext.NetShops.Where(item1 => item1.fid == netShopFID).FirstOrDefault();
+                            curItem.DeliveryTime = orderDbContext.DeliveryTimes.Where(entity => entity.DeliveryTime_ == curDeliveryTime.DeliveryTime_).FirstOrDefault();
+                            curItem.DescModuleInfo = orderDbContext.DescModuleInfos.Where(entity => entity.AnchorModuleIds == curDescModuleInfo.AnchorModuleIds).FirstOrDefault();
+                            curItem.FoodSecurity = orderDbContext.FoodSecuritys.Where(entity => entity.PrdLicenseNo == curFoodSecurity.PrdLicenseNo).FirstOrDefault();
+                            curItem.LocalityLife = orderDbContext.LocalityLifes.Where(entity => entity.ChooseLogis == curLocalityLife.ChooseLogis).FirstOrDefault();
+                            curItem.Location = orderDbContext.Locations.Where(entity => curLocation.Address == entity.Address
+                                                       && curLocation.City == entity.City
+                                                       && curLocation.Country == entity.Country
+                                                       && curLocation.District == entity.District
+                                                       && curLocation.State == entity.State
+                                                       && curLocation.Zip == entity.Zip).FirstOrDefault();
+                            curItem.PaimaiInfo = orderDbContext.PaimaiInfos.Where(entity => entity.Deposit == curPaimaiInfo.Deposit).FirstOrDefault();
+                            curItem.NetShop = orderDbContext.NetShops.Where(entity => entity.fid == netShopFID).FirstOrDefault();
                             curItem.HandlerStatus = 2;
                             curItem.CreatedDateTime = curItem.CreatedDateTime;
                             curItem.ModifiedDateTime = System.DateTime.Now;
