@@ -472,7 +472,7 @@ namespace ZenreNor
                            , string tradeStatus = "", bool isIncrementTrade = false)
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 using (var orderDbContext = GetOrderDbContext())
@@ -502,15 +502,15 @@ namespace ZenreNor
                                 isExistNoCloseOrder = false;
                                 if (isIncrementTrade)
                                 {
-                                    isError1 = InsertOrUpdateTNIncrementTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, tempStartCreated, tempEndCreated);
+                                    isSubError = InsertOrUpdateTNIncrementTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, tempStartCreated, tempEndCreated);
                                 }
                                 else
                                 {
-                                    isError1 = InsertOrUpdateTNTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, tempStartCreated, tempEndCreated);
+                                    isSubError = InsertOrUpdateTNTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, tempStartCreated, tempEndCreated);
                                 }
-                                if (isError1)
+                                if (isSubError)
                                 {
-                                    isError = isError1;
+                                    isError = isSubError;
                                     //如果报错了，则当日任务未完成，重新触发时需要重新执行
                                     InsertOrUpdateUpdateProcInfo(netShop.fid, "Order", tempStartCreated, 0);
                                     tempStartCreated = tempStartCreated.AddDays(1);
@@ -541,15 +541,15 @@ namespace ZenreNor
                             isExistNoCloseOrder = false;
                             if (isIncrementTrade)
                             {
-                                isError1 = InsertOrUpdateTNIncrementTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, startCreated, endCreated);
+                                isSubError = InsertOrUpdateTNIncrementTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, startCreated, endCreated);
                             }
                             else
                             {
-                                isError1 = InsertOrUpdateTNTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, startCreated, endCreated);
+                                isSubError = InsertOrUpdateTNTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, startCreated, endCreated);
                             }
-                            if (isError1)
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                             else
                             {
@@ -581,7 +581,7 @@ namespace ZenreNor
             , string tradeStatus = "")
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 mPageSize = 1;
@@ -635,11 +635,11 @@ namespace ZenreNor
                     while (totalPageNo < totalResults)
                     {
                         pageNo++;
-                        isError1 = InsertOrUpdateTNTradeFromOrder100ForPageTaskAsync(ref isExistNoCloseOrder, netShopFID, pageSize, pageNo, startCreated, endCreated, tradeStatus);
+                        isSubError = InsertOrUpdateTNTradeFromOrder100ForPageTaskAsync(ref isExistNoCloseOrder, netShopFID, pageSize, pageNo, startCreated, endCreated, tradeStatus);
                         totalPageNo = pageNo * pageSize;
-                        if (isError1)
+                        if (isSubError)
                         {
-                            isError = isError1;
+                            isError = isSubError;
                         }
                         else
                         {
@@ -670,7 +670,7 @@ namespace ZenreNor
             , string tradeStatus = "")
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 mPageSize = 1;
@@ -724,11 +724,11 @@ namespace ZenreNor
                     while (totalPageNo < totalResults)
                     {
                         pageNo++;
-                        isError1 = InsertOrUpdateTNIncrementTradeFromOrder100ForPageTaskAsync(ref isExistNoCloseOrder, netShopFID, pageSize, pageNo, startCreated, endCreated, tradeStatus);
+                        isSubError = InsertOrUpdateTNIncrementTradeFromOrder100ForPageTaskAsync(ref isExistNoCloseOrder, netShopFID, pageSize, pageNo, startCreated, endCreated, tradeStatus);
                         totalPageNo = pageNo * pageSize;
-                        if (isError1)
+                        if (isSubError)
                         {
-                            isError = isError1;
+                            isError = isSubError;
                         }
                         else
                         {
@@ -774,7 +774,7 @@ namespace ZenreNor
 
 
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 //订单交易处理
@@ -1007,26 +1007,26 @@ namespace ZenreNor
 
                         foreach (Order order in trade.Orders)
                         {
-                            isError1 = InsertOrUpdateTNOrderFromOrder100TaskAsync(tid, order);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNOrderFromOrder100TaskAsync(tid, order);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                         foreach (Kingdee.Order100.SDK.Model.PromotionDetail promotion in trade.PromotionDetails)
                         {
-                            isError1 = InsertOrUpdateTNPromotionDetailFromOrder100TaskAsync(tid, promotion);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNPromotionDetailFromOrder100TaskAsync(tid, promotion);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                         foreach (ServiceOrder serviceOrder in trade.ServiceOrders)
                         {
-                            isError1 = InsertOrUpdateTNServiceOrderFromOrder100TaskAsync(tid, serviceOrder);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNServiceOrderFromOrder100TaskAsync(tid, serviceOrder);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                     }
@@ -1069,7 +1069,7 @@ namespace ZenreNor
 
 
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 //订单交易处理
@@ -1302,26 +1302,26 @@ namespace ZenreNor
 
                         foreach (Kingdee.Order100.SDK.Model.Order order in trade.Orders)
                         {
-                            isError1 = InsertOrUpdateTNOrderFromOrder100TaskAsync(tid, order);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNOrderFromOrder100TaskAsync(tid, order);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                         foreach (Kingdee.Order100.SDK.Model.PromotionDetail promotion in trade.PromotionDetails)
                         {
-                            isError1 = InsertOrUpdateTNPromotionDetailFromOrder100TaskAsync(tid, promotion);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNPromotionDetailFromOrder100TaskAsync(tid, promotion);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                         foreach (ServiceOrder serviceOrder in trade.ServiceOrders)
                         {
-                            isError1 = InsertOrUpdateTNServiceOrderFromOrder100TaskAsync(tid, serviceOrder);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNServiceOrderFromOrder100TaskAsync(tid, serviceOrder);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                     }
@@ -1347,7 +1347,7 @@ namespace ZenreNor
                            , string tradeStatus = "")
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 using (var orderDbContext = GetOrderDbContext())
@@ -1359,10 +1359,10 @@ namespace ZenreNor
 
                     foreach (Model.NetShop netShop in orderDbContext.NetShops)
                     {
-                        isError1 = InsertOrUpdateTNItemFromOrder100TaskAsync(netShop.fid, pageSize, pageNo, startCreated, endCreated);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNItemFromOrder100TaskAsync(netShop.fid, pageSize, pageNo, startCreated, endCreated);
+                        if (isSubError)
                         {
-                            isError = isError1;
+                            isError = isSubError;
                         }
                         else
                         {
@@ -1390,7 +1390,7 @@ namespace ZenreNor
         public bool InsertOrUpdateTNItemFromOrder100TaskAsync(int netShopFID, int pageSize = 0, int pageNo = 0, DateTime startCreated = default(DateTime), DateTime endCreated = default(DateTime))
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 mPageSize = 1;
@@ -1440,11 +1440,11 @@ namespace ZenreNor
                     while (totalPageNo < totalResults)
                     {
                         pageNo++;
-                        isError1 = InsertOrUpdateTNItemFromOrder100ForPageTaskAsync(netShopFID, pageSize, pageNo, startCreated, endCreated);
+                        isSubError = InsertOrUpdateTNItemFromOrder100ForPageTaskAsync(netShopFID, pageSize, pageNo, startCreated, endCreated);
                         totalPageNo = pageNo * pageSize;
-                        if (isError1)
+                        if (isSubError)
                         {
-                            isError = isError1;
+                            isError = isSubError;
                         }
                         else
                         {
@@ -1490,7 +1490,7 @@ namespace ZenreNor
 
 
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 //订单交易处理
@@ -1510,8 +1510,8 @@ namespace ZenreNor
 
                 foreach (Item item in itemResult.Items)
                 {
-                    isError1 = InsertOrUpdateTNItemDetailFromOrder100ForPageTaskAsync(netShopFID, item.NumIid);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNItemDetailFromOrder100ForPageTaskAsync(netShopFID, item.NumIid);
+                    if (isSubError)
                     {
                         isError = true;
                     }
@@ -1533,7 +1533,7 @@ namespace ZenreNor
         public bool InsertOrUpdateTNItemDetailFromOrder100ForPageTaskAsync(int netShopFID, long numIID)
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 ItemGetResponse result = GetItemDetail(netShopFID, numIID);
@@ -1565,33 +1565,33 @@ namespace ZenreNor
                     Kingdee.Order100.SDK.Model.Location curLocation = item.Location;
                     Kingdee.Order100.SDK.Model.PaimaiInfo curPaimaiInfo = item.PaimaiInfo;
 
-                    isError1 = InsertOrUpdateTNDeliveryTimeFromOrder100TaskAsync(curDeliveryTime);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNDeliveryTimeFromOrder100TaskAsync(curDeliveryTime);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNDescModuleInfoFromOrder100TaskAsync(curDescModuleInfo);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNDescModuleInfoFromOrder100TaskAsync(curDescModuleInfo);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNFoodSecurityFromOrder100TaskAsync(curFoodSecurity);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNFoodSecurityFromOrder100TaskAsync(curFoodSecurity);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNLocalityLifeFromOrder100TaskAsync(curLocalityLife);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNLocalityLifeFromOrder100TaskAsync(curLocalityLife);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNLocationFromOrder100TaskAsync(curLocation);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNLocationFromOrder100TaskAsync(curLocation);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNPaimaiInfoFromOrder100TaskAsync(curPaimaiInfo);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNPaimaiInfoFromOrder100TaskAsync(curPaimaiInfo);
+                    if (isSubError)
                     {
                         isError = true;
                     }
@@ -1806,32 +1806,32 @@ namespace ZenreNor
 
                     foreach (ItemImg itemImg in item.ItemImgs)
                     {
-                        isError1 = InsertOrUpdateTNItemImgFromOrder100TaskAsync(numIID, itemImg);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNItemImgFromOrder100TaskAsync(numIID, itemImg);
+                        if (isSubError)
                         {
                             isError = true;
                         }
                     }
                     foreach (PropImg propImg in item.PropImgs)
                     {
-                        isError1 = InsertOrUpdateTNPropImgFromOrder100TaskAsync(numIID, propImg);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNPropImgFromOrder100TaskAsync(numIID, propImg);
+                        if (isSubError)
                         {
                             isError = true;
                         }
                     }
                     foreach (Sku sku in item.Skus)
                     {
-                        isError1 = InsertOrUpdateTNSkuFromOrder100TaskAsync(numIID, sku);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNSkuFromOrder100TaskAsync(numIID, sku);
+                        if (isSubError)
                         {
                             isError = true;
                         }
                     }
                     foreach (Video video in item.Videos)
                     {
-                        isError1 = InsertOrUpdateTNVideoFromOrder100TaskAsync(numIID, video);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNVideoFromOrder100TaskAsync(numIID, video);
+                        if (isSubError)
                         {
                             isError = true;
                         }
