@@ -411,7 +411,6 @@ namespace ZenreNor
 
                     foreach (NetShop netShop in netShopResult.NetShops)
                     {
-                        int fid = netShop.fid;
                         Model.NetShop curNetShop = orderDbContext.NetShops.Where(item => item.fid == netShop.fid).FirstOrDefault();
                         if (curNetShop == null)
                         {
@@ -2838,8 +2837,8 @@ namespace ZenreNor
                 req.Fields = "seller_nick,buyer_nick,title,type,created,sid,tid,seller_rate,buyer_rate,status,payment,discount_fee,adjust_fee,post_fee,total_fee,pay_time,end_time,modified,consign_time,buyer_obtain_point_fee,point_fee,real_point_fee,received_payment,commission_fee,pic_path,num_iid,num_iid,num,price,cod_fee,cod_status,shipping_type,receiver_name,receiver_state,receiver_city,receiver_district,receiver_address,receiver_zip,receiver_mobile,receiver_phone,orders.title,orders.pic_path,orders.price,orders.num,orders.iid,orders.num_iid,orders.sku_id,orders.refund_status,orders.status,orders.oid,orders.total_fee,orders.payment,orders.discount_fee,orders.adjust_fee,orders.sku_properties_name,orders.item_meal_name,orders.buyer_rate,orders.seller_rate,orders.outer_iid,orders.outer_sku_id,orders.refund_id,orders.seller_type ";
                 if (mPageSize > 0 && mPageNo > 0)
                 {
-                    req.PageNo = (long)mPageNo;
-                    req.PageSize = (long)mPageSize;
+                    req.PageNo = mPageNo;
+                    req.PageSize = mPageSize;
                 }
 
                 if (mStartCreated != new DateTime(1900, 1, 1))
@@ -2902,8 +2901,8 @@ namespace ZenreNor
                 req.Fields = "seller_nick, buyer_nick, title, type, created, tid, seller_rate,seller_can_rate, buyer_rate,can_rate,status, payment, discount_fee, adjust_fee, post_fee, total_fee, pay_time, end_time, modified, consign_time, buyer_obtain_point_fee, point_fee, real_point_fee, received_payment,pic_path, num_iid, num, price, cod_fee, cod_status, shipping_type, receiver_name, receiver_state, receiver_city, receiver_district, receiver_address, receiver_zip, receiver_mobile, receiver_phone,alipay_id,alipay_no,is_lgtype,is_force_wlb,is_brand_sale,has_buyer_message,credit_card_fee,step_trade_status,step_paid_fee,mark_desc,send_time,,has_yfx,yfx_fee,yfx_id,yfx_type,trade_source,seller_flag,is_daixiao,is_part_consign,orders,service_orders ";
                 if (mPageSize > 0 && mPageNo > 0)
                 {
-                    req.PageNo = (long)mPageNo;
-                    req.PageSize = (long)mPageSize;
+                    req.PageNo = mPageNo;
+                    req.PageSize = mPageSize;
                 }
 
                 if (mStartCreated != new DateTime(1900, 1, 1))
@@ -2968,8 +2967,8 @@ namespace ZenreNor
                 req.Fields = "approve_status,num_iid,title,nick,type,cid,pic_url,num,props,valid_thru,list_time,price,has_discount,has_invoice,has_warranty,has_showcase,modified,delist_time,postage_id,seller_cids,outer_id ";
                 if (mPageSize > 0 && mPageNo > 0)
                 {
-                    req.Page_No = (long)mPageNo;
-                    req.Page_Size = (long)mPageSize;
+                    req.Page_No = mPageNo;
+                    req.Page_Size = mPageSize;
                 }
 
                 if (mStartCreated != new DateTime(1900, 1, 1))
