@@ -2785,11 +2785,9 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 NetShopRequest req = null;
-                NetShopResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new NetShopRequest();
-                rsp = client.Execute(req, mToken, "1");
-                result = rsp;
+                result = client.Execute(req, mToken, "1");
                 getNetShopsRunNum = 0;
             }
             catch (Exception ex)
@@ -2830,7 +2828,6 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 TradesSoldGetRequest req = null;
-                TradesSoldGetResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new TradesSoldGetRequest();
                 //获取指定字段数据，如果不填写，则获取指定字段数据等于填写如下字段信息数据
@@ -2855,8 +2852,7 @@ namespace ZenreNor
                     req.Status = tradeStatus;
                 }
 
-                rsp = client.Execute(req, mToken, netShopFID.ToString());
-                result = rsp;
+                result = client.Execute(req, mToken, netShopFID.ToString());
                 getNetOrdersRunNum = 0;
             }
             catch (Exception ex)
@@ -2894,7 +2890,6 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 TradesSoldIncrementGetRequest req = null;
-                TradesSoldIncrementGetResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new TradesSoldIncrementGetRequest();
                 //获取指定字段数据，如果不填写，则获取指定字段数据等于填写如下字段信息数据
@@ -2919,8 +2914,7 @@ namespace ZenreNor
                     req.Status = tradeStatus;
                 }
 
-                rsp = client.Execute(req, mToken, netShopFID.ToString());
-                result = rsp;
+                result = client.Execute(req, mToken, netShopFID.ToString());
                 getNetIncrementOrdersRunNum = 0;
             }
             catch (Exception ex)
@@ -2960,7 +2954,6 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 ItemsOnsaleGetRequest req = null;
-                ItemsOnsaleGetResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new ItemsOnsaleGetRequest();
                 //获取指定字段数据，如果不填写，则获取指定字段数据等于填写如下字段信息数据
@@ -2980,8 +2973,7 @@ namespace ZenreNor
                     req.End_Modified = mEndCreated;
                 }
 
-                rsp = client.Execute(req, mToken, netShopFID.ToString());
-                result = rsp;
+                result = client.Execute(req, mToken, netShopFID.ToString());
                 getItemsOnsaleRunNum = 0;
             }
             catch (Exception ex)
@@ -3022,15 +3014,13 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 ItemGetRequest req = null;
-                ItemGetResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new ItemGetRequest();
                 //获取指定字段数据，如果不填写，则获取指定字段数据等于填写如下字段信息数据
                 req.Fields = "detail_url,num_iid,title,nick,type,cid,seller_cids,props,input_pids,input_str,desc,pic_url,num,valid_thru,list_time,delist_time,stuff_status,location,price,post_fee,express_fee,ems_fee,has_discount,freight_payer,has_invoice,has_warranty,has_showcase,modified,increment,approve_status,postage_id,product_id,auction_point,property_alias,item_img,prop_img,sku.sku_id,sku.created,sku.modified,sku.outer_id,sku.properties,sku.properties_name,sku.price,sku.quantity,video,outer_id,is_virtual";
                 req.NumIid = numIID;
 
-                rsp = client.Execute(req, mToken, netShopFID.ToString());
-                result = rsp;
+                result = client.Execute(req, mToken, netShopFID.ToString());
                 getItemDetailRunNum = 0;
             }
             catch (Exception ex)
