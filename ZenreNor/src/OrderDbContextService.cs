@@ -3121,8 +3121,7 @@ namespace ZenreNor
                     }
 
                     //源数据库
-                    SqlConnection ky3Conn = new SqlConnection(scsb.ToString());
-                    db = new DatabaseContext.OrderDbContext(ky3Conn, true);
+                    db = new DatabaseContext.OrderDbContext(new SqlConnection(scsb.ToString()), true);
                     db.Database.CommandTimeout = 3600;
                     return db;
                 }
@@ -3134,8 +3133,7 @@ namespace ZenreNor
             scsb.DataSource = "dbserver.example";
             scsb.InitialCatalog = "KILRpt_Sample";
             //源数据库
-            SqlConnection ky3Conn1 = new SqlConnection(scsb.ToString());
-            db = new DatabaseContext.OrderDbContext(ky3Conn1, true);
+            db = new DatabaseContext.OrderDbContext(new SqlConnection(scsb.ToString()), true);
             db.Database.CommandTimeout = 3600;
             return db;
         }
