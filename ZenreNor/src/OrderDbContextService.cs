@@ -411,7 +411,6 @@ namespace ZenreNor
 
                     foreach (NetShop netShop in netShopResult.NetShops)
                     {
-                        int fid = netShop.fid;
                         Model.NetShop curNetShop = orderDbContext.NetShops.Where(item => item.fid == netShop.fid).FirstOrDefault();
                         if (curNetShop == null)
                         {
@@ -472,7 +471,7 @@ namespace ZenreNor
                            , string tradeStatus = "", bool isIncrementTrade = false)
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 using (var orderDbContext = GetOrderDbContext())
@@ -502,15 +501,15 @@ namespace ZenreNor
                                 isExistNoCloseOrder = false;
                                 if (isIncrementTrade)
                                 {
-                                    isError1 = InsertOrUpdateTNIncrementTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, tempStartCreated, tempEndCreated);
+                                    isSubError = InsertOrUpdateTNIncrementTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, tempStartCreated, tempEndCreated);
                                 }
                                 else
                                 {
-                                    isError1 = InsertOrUpdateTNTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, tempStartCreated, tempEndCreated);
+                                    isSubError = InsertOrUpdateTNTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, tempStartCreated, tempEndCreated);
                                 }
-                                if (isError1)
+                                if (isSubError)
                                 {
-                                    isError = isError1;
+                                    isError = isSubError;
                                     //如果报错了，则当日任务未完成，重新触发时需要重新执行
                                     InsertOrUpdateUpdateProcInfo(netShop.fid, "Order", tempStartCreated, 0);
                                     tempStartCreated = tempStartCreated.AddDays(1);
@@ -541,15 +540,15 @@ namespace ZenreNor
                             isExistNoCloseOrder = false;
                             if (isIncrementTrade)
                             {
-                                isError1 = InsertOrUpdateTNIncrementTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, startCreated, endCreated);
+                                isSubError = InsertOrUpdateTNIncrementTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, startCreated, endCreated);
                             }
                             else
                             {
-                                isError1 = InsertOrUpdateTNTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, startCreated, endCreated);
+                                isSubError = InsertOrUpdateTNTradeFromOrder100TaskAsync(ref isExistNoCloseOrder, netShop.fid, pageSize, pageNo, startCreated, endCreated);
                             }
-                            if (isError1)
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                             else
                             {
@@ -581,7 +580,7 @@ namespace ZenreNor
             , string tradeStatus = "")
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 mPageSize = 1;
@@ -635,11 +634,11 @@ namespace ZenreNor
                     while (totalPageNo < totalResults)
                     {
                         pageNo++;
-                        isError1 = InsertOrUpdateTNTradeFromOrder100ForPageTaskAsync(ref isExistNoCloseOrder, netShopFID, pageSize, pageNo, startCreated, endCreated, tradeStatus);
+                        isSubError = InsertOrUpdateTNTradeFromOrder100ForPageTaskAsync(ref isExistNoCloseOrder, netShopFID, pageSize, pageNo, startCreated, endCreated, tradeStatus);
                         totalPageNo = pageNo * pageSize;
-                        if (isError1)
+                        if (isSubError)
                         {
-                            isError = isError1;
+                            isError = isSubError;
                         }
                         else
                         {
@@ -670,7 +669,7 @@ namespace ZenreNor
             , string tradeStatus = "")
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 mPageSize = 1;
@@ -724,11 +723,11 @@ namespace ZenreNor
                     while (totalPageNo < totalResults)
                     {
                         pageNo++;
-                        isError1 = InsertOrUpdateTNIncrementTradeFromOrder100ForPageTaskAsync(ref isExistNoCloseOrder, netShopFID, pageSize, pageNo, startCreated, endCreated, tradeStatus);
+                        isSubError = InsertOrUpdateTNIncrementTradeFromOrder100ForPageTaskAsync(ref isExistNoCloseOrder, netShopFID, pageSize, pageNo, startCreated, endCreated, tradeStatus);
                         totalPageNo = pageNo * pageSize;
-                        if (isError1)
+                        if (isSubError)
                         {
-                            isError = isError1;
+                            isError = isSubError;
                         }
                         else
                         {
@@ -774,7 +773,7 @@ namespace ZenreNor
 
 
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 //订单交易处理
@@ -1007,26 +1006,26 @@ namespace ZenreNor
 
                         foreach (Order order in trade.Orders)
                         {
-                            isError1 = InsertOrUpdateTNOrderFromOrder100TaskAsync(tid, order);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNOrderFromOrder100TaskAsync(tid, order);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                         foreach (Kingdee.Order100.SDK.Model.PromotionDetail promotion in trade.PromotionDetails)
                         {
-                            isError1 = InsertOrUpdateTNPromotionDetailFromOrder100TaskAsync(tid, promotion);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNPromotionDetailFromOrder100TaskAsync(tid, promotion);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                         foreach (ServiceOrder serviceOrder in trade.ServiceOrders)
                         {
-                            isError1 = InsertOrUpdateTNServiceOrderFromOrder100TaskAsync(tid, serviceOrder);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNServiceOrderFromOrder100TaskAsync(tid, serviceOrder);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                     }
@@ -1069,7 +1068,7 @@ namespace ZenreNor
 
 
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 //订单交易处理
@@ -1302,26 +1301,26 @@ namespace ZenreNor
 
                         foreach (Kingdee.Order100.SDK.Model.Order order in trade.Orders)
                         {
-                            isError1 = InsertOrUpdateTNOrderFromOrder100TaskAsync(tid, order);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNOrderFromOrder100TaskAsync(tid, order);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                         foreach (Kingdee.Order100.SDK.Model.PromotionDetail promotion in trade.PromotionDetails)
                         {
-                            isError1 = InsertOrUpdateTNPromotionDetailFromOrder100TaskAsync(tid, promotion);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNPromotionDetailFromOrder100TaskAsync(tid, promotion);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                         foreach (ServiceOrder serviceOrder in trade.ServiceOrders)
                         {
-                            isError1 = InsertOrUpdateTNServiceOrderFromOrder100TaskAsync(tid, serviceOrder);
-                            if (isError1)
+                            isSubError = InsertOrUpdateTNServiceOrderFromOrder100TaskAsync(tid, serviceOrder);
+                            if (isSubError)
                             {
-                                isError = isError1;
+                                isError = isSubError;
                             }
                         }
                     }
@@ -1347,7 +1346,7 @@ namespace ZenreNor
                            , string tradeStatus = "")
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 using (var orderDbContext = GetOrderDbContext())
@@ -1359,10 +1358,10 @@ namespace ZenreNor
 
                     foreach (Model.NetShop netShop in orderDbContext.NetShops)
                     {
-                        isError1 = InsertOrUpdateTNItemFromOrder100TaskAsync(netShop.fid, pageSize, pageNo, startCreated, endCreated);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNItemFromOrder100TaskAsync(netShop.fid, pageSize, pageNo, startCreated, endCreated);
+                        if (isSubError)
                         {
-                            isError = isError1;
+                            isError = isSubError;
                         }
                         else
                         {
@@ -1390,7 +1389,7 @@ namespace ZenreNor
         public bool InsertOrUpdateTNItemFromOrder100TaskAsync(int netShopFID, int pageSize = 0, int pageNo = 0, DateTime startCreated = default(DateTime), DateTime endCreated = default(DateTime))
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 mPageSize = 1;
@@ -1440,11 +1439,11 @@ namespace ZenreNor
                     while (totalPageNo < totalResults)
                     {
                         pageNo++;
-                        isError1 = InsertOrUpdateTNItemFromOrder100ForPageTaskAsync(netShopFID, pageSize, pageNo, startCreated, endCreated);
+                        isSubError = InsertOrUpdateTNItemFromOrder100ForPageTaskAsync(netShopFID, pageSize, pageNo, startCreated, endCreated);
                         totalPageNo = pageNo * pageSize;
-                        if (isError1)
+                        if (isSubError)
                         {
-                            isError = isError1;
+                            isError = isSubError;
                         }
                         else
                         {
@@ -1490,7 +1489,7 @@ namespace ZenreNor
 
 
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 //订单交易处理
@@ -1510,8 +1509,8 @@ namespace ZenreNor
 
                 foreach (Item item in itemResult.Items)
                 {
-                    isError1 = InsertOrUpdateTNItemDetailFromOrder100ForPageTaskAsync(netShopFID, item.NumIid);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNItemDetailFromOrder100ForPageTaskAsync(netShopFID, item.NumIid);
+                    if (isSubError)
                     {
                         isError = true;
                     }
@@ -1533,7 +1532,7 @@ namespace ZenreNor
         public bool InsertOrUpdateTNItemDetailFromOrder100ForPageTaskAsync(int netShopFID, long numIID)
         {
             bool isError = false;
-            bool isError1 = false;
+            bool isSubError = false;
             try
             {
                 ItemGetResponse result = GetItemDetail(netShopFID, numIID);
@@ -1565,33 +1564,33 @@ namespace ZenreNor
                     Kingdee.Order100.SDK.Model.Location curLocation = item.Location;
                     Kingdee.Order100.SDK.Model.PaimaiInfo curPaimaiInfo = item.PaimaiInfo;
 
-                    isError1 = InsertOrUpdateTNDeliveryTimeFromOrder100TaskAsync(curDeliveryTime);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNDeliveryTimeFromOrder100TaskAsync(curDeliveryTime);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNDescModuleInfoFromOrder100TaskAsync(curDescModuleInfo);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNDescModuleInfoFromOrder100TaskAsync(curDescModuleInfo);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNFoodSecurityFromOrder100TaskAsync(curFoodSecurity);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNFoodSecurityFromOrder100TaskAsync(curFoodSecurity);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNLocalityLifeFromOrder100TaskAsync(curLocalityLife);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNLocalityLifeFromOrder100TaskAsync(curLocalityLife);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNLocationFromOrder100TaskAsync(curLocation);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNLocationFromOrder100TaskAsync(curLocation);
+                    if (isSubError)
                     {
                         isError = true;
                     }
-                    isError1 = InsertOrUpdateTNPaimaiInfoFromOrder100TaskAsync(curPaimaiInfo);
-                    if (isError1)
+                    isSubError = InsertOrUpdateTNPaimaiInfoFromOrder100TaskAsync(curPaimaiInfo);
+                    if (isSubError)
                     {
                         isError = true;
                     }
@@ -1620,7 +1619,7 @@ namespace ZenreNor
                     {
                         curPaimaiInfo = new Kingdee.Order100.SDK.Model.PaimaiInfo();
                     }
-                    Model.Item curItem = orderDbContext.Items.Where(item1 => item1.NumIid == numIID && item1.NetShop.fid == netShopFID).FirstOrDefault();
+                    Model.Item curItem = orderDbContext.Items.Where(entity => entity.NumIid == numIID && entity.NetShop.fid == netShopFID).FirstOrDefault();
                     if (curItem == null)
                     {
                         orderDbContext.Items.Add(new Model.Item
@@ -1694,18 +1693,18 @@ namespace ZenreNor
                             WapDetailUrl = item.WapDetailUrl,
                             WithHoldQuantity = item.WithHoldQuantity,
                             WwStatus = item.WwStatus,
-                            DeliveryTime = orderDbContext.DeliveryTimes.Where(item1 => item1.DeliveryTime_ == curDeliveryTime.DeliveryTime_).FirstOrDefault(),
-                            DescModuleInfo = orderDbContext.DescModuleInfos.Where(item1 => item1.AnchorModuleIds == curDescModuleInfo.AnchorModuleIds).FirstOrDefault(),
-                            FoodSecurity = orderDbContext.FoodSecuritys.Where(item1 => item1.PrdLicenseNo == curFoodSecurity.PrdLicenseNo).FirstOrDefault(),
-                            LocalityLife = orderDbContext.LocalityLifes.Where(item1 => item1.ChooseLogis == curLocalityLife.ChooseLogis).FirstOrDefault(),
-                            Location = orderDbContext.Locations.Where(item1 => curLocation.Address == item1.Address
-                                                       && curLocation.City == item1.City
-                                                       && curLocation.Country == item1.Country
-                                                       && curLocation.District == item1.District
-                                                       && curLocation.State == item1.State
-                                                       && curLocation.Zip == item1.Zip).FirstOrDefault(),
-                            PaimaiInfo = orderDbContext.PaimaiInfos.Where(item1 => item1.Deposit == curPaimaiInfo.Deposit).FirstOrDefault(),
-                            NetShop = orderDbContext.NetShops.Where(item1 => item1.fid == netShopFID).FirstOrDefault(),
+                            DeliveryTime = orderDbContext.DeliveryTimes.Where(entity => entity.DeliveryTime_ == curDeliveryTime.DeliveryTime_).FirstOrDefault(),
+                            DescModuleInfo = orderDbContext.DescModuleInfos.Where(entity => entity.AnchorModuleIds == curDescModuleInfo.AnchorModuleIds).FirstOrDefault(),
+                            FoodSecurity = orderDbContext.FoodSecuritys.Where(entity => entity.PrdLicenseNo == curFoodSecurity.PrdLicenseNo).FirstOrDefault(),
+                            LocalityLife = orderDbContext.LocalityLifes.Where(entity => entity.ChooseLogis == curLocalityLife.ChooseLogis).FirstOrDefault(),
+                            Location = orderDbContext.Locations.Where(entity => curLocation.Address == entity.Address
+                                                       && curLocation.City == entity.City
+                                                       && curLocation.Country == entity.Country
+                                                       && curLocation.District == entity.District
+                                                       && curLocation.State == entity.State
+                                                       && curLocation.Zip == entity.Zip).FirstOrDefault(),
+                            PaimaiInfo = orderDbContext.PaimaiInfos.Where(entity => entity.Deposit == curPaimaiInfo.Deposit).FirstOrDefault(),
+                            NetShop = orderDbContext.NetShops.Where(entity => entity.fid == netShopFID).FirstOrDefault(),
                             HandlerStatus = 1,
                             CreatedDateTime = System.DateTime.Now,
                             ModifiedDateTime = System.DateTime.Now
@@ -1785,18 +1784,18 @@ namespace ZenreNor
                             curItem.WapDetailUrl = item.WapDetailUrl;
                             curItem.WithHoldQuantity = item.WithHoldQuantity;
                             curItem.WwStatus = item.WwStatus;
-                            curItem.DeliveryTime = orderDbContext.DeliveryTimes.Where(item1 => item1.DeliveryTime_ == curDeliveryTime.DeliveryTime_).FirstOrDefault();
-                            curItem.DescModuleInfo = orderDbContext.DescModuleInfos.Where(item1 => item1.AnchorModuleIds == curDescModuleInfo.AnchorModuleIds).FirstOrDefault();
-                            curItem.FoodSecurity = orderDbContext.FoodSecuritys.Where(item1 => item1.PrdLicenseNo == curFoodSecurity.PrdLicenseNo).FirstOrDefault();
-                            curItem.LocalityLife = orderDbContext.LocalityLifes.Where(item1 => item1.ChooseLogis == curLocalityLife.ChooseLogis).FirstOrDefault();
-                            curItem.Location = orderDbContext.Locations.Where(item1 => curLocation.Address == item1.Address
-                                                       && curLocation.City == item1.City
-                                                       && curLocation.Country == item1.Country
-                                                       && curLocation.District == item1.District
-                                                       && curLocation.State == item1.State
-                                                       && curLocation.Zip == item1.Zip).FirstOrDefault();
-                            curItem.PaimaiInfo = orderDbContext.PaimaiInfos.Where(item1 => item1.Deposit == curPaimaiInfo.Deposit).FirstOrDefault();
-                            curItem.NetShop = orderDbContext.NetShops.Where(item1 => item1.fid == netShopFID).FirstOrDefault();
+                            curItem.DeliveryTime = orderDbContext.DeliveryTimes.Where(entity => entity.DeliveryTime_ == curDeliveryTime.DeliveryTime_).FirstOrDefault();
+                            curItem.DescModuleInfo = orderDbContext.DescModuleInfos.Where(entity => entity.AnchorModuleIds == curDescModuleInfo.AnchorModuleIds).FirstOrDefault();
+                            curItem.FoodSecurity = orderDbContext.FoodSecuritys.Where(entity => entity.PrdLicenseNo == curFoodSecurity.PrdLicenseNo).FirstOrDefault();
+                            curItem.LocalityLife = orderDbContext.LocalityLifes.Where(entity => entity.ChooseLogis == curLocalityLife.ChooseLogis).FirstOrDefault();
+                            curItem.Location = orderDbContext.Locations.Where(entity => curLocation.Address == entity.Address
+                                                       && curLocation.City == entity.City
+                                                       && curLocation.Country == entity.Country
+                                                       && curLocation.District == entity.District
+                                                       && curLocation.State == entity.State
+                                                       && curLocation.Zip == entity.Zip).FirstOrDefault();
+                            curItem.PaimaiInfo = orderDbContext.PaimaiInfos.Where(entity => entity.Deposit == curPaimaiInfo.Deposit).FirstOrDefault();
+                            curItem.NetShop = orderDbContext.NetShops.Where(entity => entity.fid == netShopFID).FirstOrDefault();
                             curItem.HandlerStatus = 2;
                             curItem.CreatedDateTime = curItem.CreatedDateTime;
                             curItem.ModifiedDateTime = System.DateTime.Now;
@@ -1806,32 +1805,32 @@ namespace ZenreNor
 
                     foreach (ItemImg itemImg in item.ItemImgs)
                     {
-                        isError1 = InsertOrUpdateTNItemImgFromOrder100TaskAsync(numIID, itemImg);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNItemImgFromOrder100TaskAsync(numIID, itemImg);
+                        if (isSubError)
                         {
                             isError = true;
                         }
                     }
                     foreach (PropImg propImg in item.PropImgs)
                     {
-                        isError1 = InsertOrUpdateTNPropImgFromOrder100TaskAsync(numIID, propImg);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNPropImgFromOrder100TaskAsync(numIID, propImg);
+                        if (isSubError)
                         {
                             isError = true;
                         }
                     }
                     foreach (Sku sku in item.Skus)
                     {
-                        isError1 = InsertOrUpdateTNSkuFromOrder100TaskAsync(numIID, sku);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNSkuFromOrder100TaskAsync(numIID, sku);
+                        if (isSubError)
                         {
                             isError = true;
                         }
                     }
                     foreach (Video video in item.Videos)
                     {
-                        isError1 = InsertOrUpdateTNVideoFromOrder100TaskAsync(numIID, video);
-                        if (isError1)
+                        isSubError = InsertOrUpdateTNVideoFromOrder100TaskAsync(numIID, video);
+                        if (isSubError)
                         {
                             isError = true;
                         }
@@ -2786,11 +2785,9 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 NetShopRequest req = null;
-                NetShopResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new NetShopRequest();
-                rsp = client.Execute(req, mToken, "1");
-                result = rsp;
+                result = client.Execute(req, mToken, "1");
                 getNetShopsRunNum = 0;
             }
             catch (Exception ex)
@@ -2831,15 +2828,14 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 TradesSoldGetRequest req = null;
-                TradesSoldGetResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new TradesSoldGetRequest();
                 //获取指定字段数据，如果不填写，则获取指定字段数据等于填写如下字段信息数据
                 req.Fields = "seller_nick,buyer_nick,title,type,created,sid,tid,seller_rate,buyer_rate,status,payment,discount_fee,adjust_fee,post_fee,total_fee,pay_time,end_time,modified,consign_time,buyer_obtain_point_fee,point_fee,real_point_fee,received_payment,commission_fee,pic_path,num_iid,num_iid,num,price,cod_fee,cod_status,shipping_type,receiver_name,receiver_state,receiver_city,receiver_district,receiver_address,receiver_zip,receiver_mobile,receiver_phone,orders.title,orders.pic_path,orders.price,orders.num,orders.iid,orders.num_iid,orders.sku_id,orders.refund_status,orders.status,orders.oid,orders.total_fee,orders.payment,orders.discount_fee,orders.adjust_fee,orders.sku_properties_name,orders.item_meal_name,orders.buyer_rate,orders.seller_rate,orders.outer_iid,orders.outer_sku_id,orders.refund_id,orders.seller_type ";
                 if (mPageSize > 0 && mPageNo > 0)
                 {
-                    req.PageNo = (long)mPageNo;
-                    req.PageSize = (long)mPageSize;
+                    req.PageNo = mPageNo;
+                    req.PageSize = mPageSize;
                 }
 
                 if (mStartCreated != new DateTime(1900, 1, 1))
@@ -2856,8 +2852,7 @@ namespace ZenreNor
                     req.Status = tradeStatus;
                 }
 
-                rsp = client.Execute(req, mToken, netShopFID.ToString());
-                result = rsp;
+                result = client.Execute(req, mToken, netShopFID.ToString());
                 getNetOrdersRunNum = 0;
             }
             catch (Exception ex)
@@ -2895,15 +2890,14 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 TradesSoldIncrementGetRequest req = null;
-                TradesSoldIncrementGetResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new TradesSoldIncrementGetRequest();
                 //获取指定字段数据，如果不填写，则获取指定字段数据等于填写如下字段信息数据
                 req.Fields = "seller_nick, buyer_nick, title, type, created, tid, seller_rate,seller_can_rate, buyer_rate,can_rate,status, payment, discount_fee, adjust_fee, post_fee, total_fee, pay_time, end_time, modified, consign_time, buyer_obtain_point_fee, point_fee, real_point_fee, received_payment,pic_path, num_iid, num, price, cod_fee, cod_status, shipping_type, receiver_name, receiver_state, receiver_city, receiver_district, receiver_address, receiver_zip, receiver_mobile, receiver_phone,alipay_id,alipay_no,is_lgtype,is_force_wlb,is_brand_sale,has_buyer_message,credit_card_fee,step_trade_status,step_paid_fee,mark_desc,send_time,,has_yfx,yfx_fee,yfx_id,yfx_type,trade_source,seller_flag,is_daixiao,is_part_consign,orders,service_orders ";
                 if (mPageSize > 0 && mPageNo > 0)
                 {
-                    req.PageNo = (long)mPageNo;
-                    req.PageSize = (long)mPageSize;
+                    req.PageNo = mPageNo;
+                    req.PageSize = mPageSize;
                 }
 
                 if (mStartCreated != new DateTime(1900, 1, 1))
@@ -2920,8 +2914,7 @@ namespace ZenreNor
                     req.Status = tradeStatus;
                 }
 
-                rsp = client.Execute(req, mToken, netShopFID.ToString());
-                result = rsp;
+                result = client.Execute(req, mToken, netShopFID.ToString());
                 getNetIncrementOrdersRunNum = 0;
             }
             catch (Exception ex)
@@ -2961,15 +2954,14 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 ItemsOnsaleGetRequest req = null;
-                ItemsOnsaleGetResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new ItemsOnsaleGetRequest();
                 //获取指定字段数据，如果不填写，则获取指定字段数据等于填写如下字段信息数据
                 req.Fields = "approve_status,num_iid,title,nick,type,cid,pic_url,num,props,valid_thru,list_time,price,has_discount,has_invoice,has_warranty,has_showcase,modified,delist_time,postage_id,seller_cids,outer_id ";
                 if (mPageSize > 0 && mPageNo > 0)
                 {
-                    req.Page_No = (long)mPageNo;
-                    req.Page_Size = (long)mPageSize;
+                    req.Page_No = mPageNo;
+                    req.Page_Size = mPageSize;
                 }
 
                 if (mStartCreated != new DateTime(1900, 1, 1))
@@ -2981,8 +2973,7 @@ namespace ZenreNor
                     req.End_Modified = mEndCreated;
                 }
 
-                rsp = client.Execute(req, mToken, netShopFID.ToString());
-                result = rsp;
+                result = client.Execute(req, mToken, netShopFID.ToString());
                 getItemsOnsaleRunNum = 0;
             }
             catch (Exception ex)
@@ -3023,15 +3014,13 @@ namespace ZenreNor
 
                 IKisClient client = null;
                 ItemGetRequest req = null;
-                ItemGetResponse rsp = null;
                 client = new DefaultKisClient(string.Format("{0}rest", mApiBaseUri), mAppKey, mAppSecret);
                 req = new ItemGetRequest();
                 //获取指定字段数据，如果不填写，则获取指定字段数据等于填写如下字段信息数据
                 req.Fields = "detail_url,num_iid,title,nick,type,cid,seller_cids,props,input_pids,input_str,desc,pic_url,num,valid_thru,list_time,delist_time,stuff_status,location,price,post_fee,express_fee,ems_fee,has_discount,freight_payer,has_invoice,has_warranty,has_showcase,modified,increment,approve_status,postage_id,product_id,auction_point,property_alias,item_img,prop_img,sku.sku_id,sku.created,sku.modified,sku.outer_id,sku.properties,sku.properties_name,sku.price,sku.quantity,video,outer_id,is_virtual";
                 req.NumIid = numIID;
 
-                rsp = client.Execute(req, mToken, netShopFID.ToString());
-                result = rsp;
+                result = client.Execute(req, mToken, netShopFID.ToString());
                 getItemDetailRunNum = 0;
             }
             catch (Exception ex)
@@ -3132,8 +3121,7 @@ namespace ZenreNor
                     }
 
                     //源数据库
-                    SqlConnection ky3Conn = new SqlConnection(scsb.ToString());
-                    db = new DatabaseContext.OrderDbContext(ky3Conn, true);
+                    db = new DatabaseContext.OrderDbContext(new SqlConnection(scsb.ToString()), true);
                     db.Database.CommandTimeout = 3600;
                     return db;
                 }
@@ -3145,8 +3133,7 @@ namespace ZenreNor
             scsb.DataSource = "dbserver.example";
             scsb.InitialCatalog = "KILRpt_Sample";
             //源数据库
-            SqlConnection ky3Conn1 = new SqlConnection(scsb.ToString());
-            db = new DatabaseContext.OrderDbContext(ky3Conn1, true);
+            db = new DatabaseContext.OrderDbContext(new SqlConnection(scsb.ToString()), true);
             db.Database.CommandTimeout = 3600;
             return db;
         }
